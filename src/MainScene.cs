@@ -933,9 +933,9 @@ public class MainScene : MonoBehaviour
         cameraMovePos.y = cameraMovePos.y * 3;
         iTween.MoveTo(Camera.main.gameObject, cameraMovePos + Camera.main.transform.position, 1);
 
-        // The save key holds the stage number counted from 1, zero-padded to three digits.
+        // The save key holds the stage number counted from 0, zero-padded to three digits.
         // unlockStageFlag is true only the first time this stage is cleared.
-        string tempFlag = Define.SAVE_STAGE_ISUNLOCK + (SingletonMonoBehaviour<GameManager>.Instance.selectStageNo + 1).ToString("000");
+        string tempFlag = Define.SAVE_STAGE_ISUNLOCK + SingletonMonoBehaviour<GameManager>.Instance.selectStageNo.ToString("000");
         bool unlockStageFlag = (PlayerPrefs.GetInt(tempFlag, 0) == 0) ? true : false;
         bool newRobFlag = false;
         bool fastFlag = false;
@@ -1032,7 +1032,7 @@ public class MainScene : MonoBehaviour
         // Waits for the frame to finish rendering before capturing, then waits three more frames
         // before starting the flash.
         yield return new WaitForEndOfFrame();
-        ScreenShotManager.Instance.ShowScreenShot();
+        ScreenShotManager.Instance.ShowScreenShot(true);
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
