@@ -185,11 +185,11 @@ namespace Host
 			string path = parentPath + t.name;
 			List<string> parts = new List<string>();
 			NumberSpriteManager number = t.GetComponent<NumberSpriteManager>();
-			if (number != null) parts.Add("number " + number.mNumber);
+			if (number != null && OnScreen(t)) parts.Add("number " + number.mNumber);
 			tk2dSprite sprite = t.GetComponent<tk2dSprite>();
-			if (sprite != null && number == null && OnScreen(t)) parts.Add("sprite " + sprite.spriteName + Alpha(sprite.color));
+			if (sprite != null && number == null && OnScreen(t)) parts.Add("sprite " + (sprite.spriteName ?? "-") + Alpha(sprite.color));
 			TextMesh mesh = t.GetComponent<TextMesh>();
-			if (mesh != null && OnScreen(t)) parts.Add("text \"" + Flat(mesh.text) + "\"");
+			if (mesh != null && OnScreen(t)) parts.Add("text \"" + Flat(mesh.text) + "\"" + Alpha(mesh.color));
 			Text text = t.GetComponent<Text>();
 			if (text != null) parts.Add("text \"" + Flat(text.text) + "\"" + Alpha(text.color));
 			Image image = t.GetComponent<Image>();
@@ -208,15 +208,13 @@ namespace Host
 
 		private static bool OnScreen(Transform t)
 		{
-			bool any = false;
-			foreach (Camera cam in Camera.allCameras)
+			Camera[] cams = Camera.allCameras;
+			foreach (Camera cam in cams)
 			{
-				if (!cam.enabled || !cam.gameObject.activeInHierarchy) continue;
-				any = true;
 				Vector3 s = cam.WorldToScreenPoint(t.position);
 				if (s.x >= -1 && s.x <= Screen.width + 1 && s.y >= -1 && s.y <= Screen.height + 1) return true;
 			}
-			return !any;
+			return cams.Length == 0;
 		}
 
 		private static string Alpha(Color c)

@@ -68,6 +68,7 @@ namespace Host
 
 			// The "no video" dialog, instantiated under tk2dCamera/MainAnchor.
 			GameObject dialog = Build.Obj("NotMovieDialog", Build.Holder(go));
+			ad.mNotMovieDialog = dialog;
 			DialogWindow window = Build.Add<DialogWindow>(dialog);
 			Build.Set(window, "mOpenEaseType", iTween.EaseType.easeOutBack);
 			Build.Set(window, "mCloseEaseType", iTween.EaseType.easeInBack);
@@ -102,10 +103,7 @@ namespace Host
 			GameObject end = Build.Obj("LoadingEnd", go, 0, -280);
 			end.SetActive(false);
 			Build.Set(ad, "LoadingText_End", Image(end, "native_loaded"));
-			Build.Set(ad, "AnimetionCarve", new List<AnimationCurve> {
-				new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)),
-				new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 0.8f), new Keyframe(1f, 1f))
-			});
+			Build.Set(ad, "AnimetionCarve", new List<AnimationCurve> { new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)) });
 			return ad;
 		}
 

@@ -80,6 +80,7 @@ namespace Host
 			{
 				GameObject go = Host.Build.Obj("Hand" + n.ToString("00"), row, -n * Spacing, 0);
 				HandSelect hand = Host.Build.Add<HandSelect>(go);
+				scene.mHandSelect[n] = hand;
 				hand.mStageSelectScene = scene;
 				hand.mHandNo = n;
 				hand.mReleasePoint = HandPrices[n];

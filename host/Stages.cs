@@ -8,22 +8,24 @@ namespace Host
 {
 	// Geometry (world units). A frame moves a hand's z by deltaPosition.y * PULL_SPEED_Z (4) / 60, so a drag of D px
 	// moves it D / 15; the cloth moves by the mean move of the two hand colliders.
-	// - Hands start at local (+-1.8, 7.5, 2.55) under HandAnchor (EndlessScene.CreateTable resets them there); the x
-	//   limits MIN_X..MAX_X (0.5..4) hold them. A move that leaves the hands more than 4.5 apart is dropped: 3.6 apart in
-	//   x, one frame may move a hand at most 2.7 in z, i.e. a drag of at most 40 px a frame (400 px over >= 0.17 s).
-	// - The cloth: a 16x16 grid, 6 wide (7 on the rich table), z 2.55 (front edge, at the hands) to 9.55 (back), back
-	//   row first, so MeshPosUpdate's 254 vertices keep the whole back row and its top 15 z are the back edge. Index 0
-	//   and the tail stay zero and sort last while the cloth lies at z > 0; once the back edge passes z 0 the zeros lead,
-	//   which still puts every dish (all at z > 0) in front of the cloth.
-	// - Dishes stand at world z 4.2 (the first of every set) to 8.
-	// - The hand-over line is at z -5.5: both hands cross it after a move of 8.05 (two fingers, > 121 px), the input
-	//   stops there and the back edge is at <= 1.5, in front of every dish: clear (400 px moves 26.7, stopped at the line).
-	// - A release after 12..80 px (0.8..5.3 units: a hand turns active at 0.8) leaves the back edge behind the dish at
-	//   4.2, so the cloth is still under it: game over 1 s after the check.
+	// - Hands start at local (+-1.8, 7.5, 2.55), where EndlessScene.CreateTable resets them, under a HandAnchor at
+	//   (0, 5.5, 6): world (+-1.8, 13, 8.55). At y 13 the hand sprites that follow them come out on the screen (the
+	//   stand-in's projection ignores the camera's tilt); at z 8.55 the debug move to the origin (Space,
+	//   DebugNewStage) pulls the cloth clear. The x limits (0.5..4) hold them. A move that leaves the hands more than 4.5
+	//   apart is dropped: 3.6 apart in x, a frame may move a hand at most 2.7 in z, i.e. a drag of at most 40 px a
+	//   frame (400 px over >= 0.17 s).
+	// - The cloth: a 16x16 grid, 6 wide (7 on the rich table), z 8.55 (front edge, at the hands) to 15.55 (back), back
+	//   row first, so MeshPosUpdate's 254 vertices keep the whole back row and its top 15 z are the back edge (index 0
+	//   and the tail stay zero and sort last, as the cloth stays at z > 0).
+	// - Dishes stand at z 10.2 (the first of every set) to 14.
+	// - The hand-over line is at z 0.5: both hands cross it after a move of 8.05 (two fingers, > 121 px); the input stops
+	//   there with the back edge at <= 7.5, in front of every dish: clear (400 px would move 26.7).
+	// - A release after 12..80 px (0.8..5.3: a hand turns active at 0.8) leaves the back edge behind the dish at 10.2,
+	//   the cloth still under it: game over 1 s after the check.
 	public static class Stages
 	{
-		public const float HAND_X = 1.8f, TOP_Y = 7.5f, FRONT_Z = 2.55f, TABLE_Z = 6f;
-		const float DEPTH = 7f, HAND_OVER_Z = -5.5f;
+		public const float TOP_Y = 13f, TABLE_Z = 12f;
+		const float HAND_X = 1.8f, HAND_Y = 7.5f, HAND_Z = 2.55f, SHIFT_Z = 6f, FRONT_Z = HAND_Z + SHIFT_Z, DEPTH = 7f, HAND_OVER_Z = 0.5f;
 
 		// The world, the 2D camera and the HUD both scenes share; sets the fields MainScene and EndlessScene name alike.
 		// Returns the 2D camera's MainAnchor.
@@ -43,7 +45,7 @@ namespace Host
 			B.Set(scene, "mFloorMat", Mats("Floor", typeof(StageData.FloorType)));
 			B.Set(scene, "mClothMat", Mats("Cloth", typeof(StageData.ClothType)));
 
-			handAnchor = B.Obj("HandAnchor");
+			handAnchor = B.Obj("HandAnchor", null, 0, TOP_Y - HAND_Y, SHIFT_Z);
 			B.Set(scene, "handObj", new GameObject[] { Hand("HandR", handAnchor, HAND_X), Hand("HandL", handAnchor, -HAND_X) });
 			B.Set(scene, "handOverAnchor", new GameObject[] { B.Obj("HandOverAnchor", null, 0, TOP_Y, HAND_OVER_Z) });
 			clothAnchor = B.Obj("ClothAnchor");
@@ -55,7 +57,7 @@ namespace Host
 			}
 			B.Set(scene, "clothAnchor", anchors);
 			B.Set(scene, "clothObj", cloths);
-			B.Set(scene, "mClothFreezCol", B.Add<BoxCollider>(B.Obj("ClothFreeze", null, 0, TOP_Y, 12)));
+			B.Set(scene, "mClothFreezCol", B.Add<BoxCollider>(B.Obj("ClothFreeze", null, 0, TOP_Y, 18)));
 			B.Set(scene, "stageAnchor", B.Obj("StageAnchor", null, 0, TOP_Y, 0));
 			B.Set(scene, "stagePrf", Sets(prefabs));
 
@@ -83,7 +85,7 @@ namespace Host
 
 		static GameObject Hand(string name, GameObject parent, float x)
 		{
-			GameObject go = B.Obj(name, parent, x, TOP_Y, FRONT_Z);
+			GameObject go = B.Obj(name, parent, x, HAND_Y, HAND_Z);
 			B.Add<Hand>(go);
 			B.Add<BoxCollider>(go);
 			return go;
@@ -95,7 +97,7 @@ namespace Host
 			return c;
 		}
 
-		// Button sprites "<Name>Button" ("btn_<name>") in a row from x0, 130 apart.
+		// Button sprites "<Name>Button" showing "btn_<name>", in a centred row 130 apart at height y.
 		public static tk2dSprite[] Buttons(GameObject parent, float y, params string[] names)
 		{
 			tk2dSprite[] list = new tk2dSprite[names.Length];
@@ -143,7 +145,7 @@ namespace Host
 			return t;
 		}
 
-		// The 60 stage sets "Set01".."Set60": data varied by number, 2 to 5 dishes from z 4.2 (the first) to 8.
+		// The 60 stage sets "Set01".."Set60": data varied by number, 2 to 5 dishes from z 10.2 (the first) to 14.
 		static GameObject[] Sets(GameObject prefabs)
 		{
 			ParticleSystem spill = B.Add<ParticleSystem>(B.Obj("WaterOverflow", prefabs));
@@ -167,7 +169,7 @@ namespace Host
 				for (int i = 0; i < count; i++)
 				{
 					float x = count == 1 ? 0 : -2.2f + 4.4f * i / (count - 1);
-					float z = i == 0 ? 4.2f : 4.2f + (n + i * 2) % 5 * 0.95f;
+					float z = FRONT_Z + 1.65f + (i == 0 ? 0 : (n + i * 2) % 5 * 0.95f);
 					Piece(sets[n], (n + i) % 7, n, x, z, spill, juice, vase);
 				}
 			}

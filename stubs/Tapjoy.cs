@@ -17,11 +17,13 @@ namespace TapjoyUnity
 			remove { }
 		}
 
-		public static event Action OnConnectFailure;
 		public static event Action<string, int> OnSpendCurrencyResponse;
-		public static event Action<string> OnSpendCurrencyResponseFailure;
 		public static event Action<string, int> OnGetCurrencyBalanceResponse;
+#pragma warning disable 0067 // the failures never happen here
+		public static event Action OnConnectFailure;
+		public static event Action<string> OnSpendCurrencyResponseFailure;
 		public static event Action<string> OnGetCurrencyBalanceResponseFailure;
+#pragma warning restore 0067
 
 		public static void ShowOffers()
 		{

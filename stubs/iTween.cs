@@ -115,13 +115,14 @@ public class iTween : MonoBehaviour
 		}
 		if (!running) {
 			delay -= Time.deltaTime;
-			if (delay > 0f) {
+			if (delay > 1e-4f) {
 				return;
 			}
 			Begin();
 		}
 		elapsed += Time.deltaTime;
-		float p = time > 0f ? Mathf.Clamp01(elapsed / time) : 1f;
+		// The same tolerance as WaitForSeconds, so a tween of N frames' time ends on its Nth frame.
+		float p = elapsed >= time - 1e-4f ? 1f : elapsed / time;
 		Apply(reverse ? 1f - p : p);
 		if (p < 1f) {
 			return;

@@ -32,7 +32,7 @@ namespace uTools {
 			if (elapsed < delay) {
 				return;
 			}
-			float p = duration > 0f ? Mathf.Clamp01((elapsed - delay) / duration) : 1f;
+			float p = elapsed - delay >= duration - 1e-4f ? 1f : (elapsed - delay) / duration;
 			transform.localPosition = from + (to - from) * p;
 			if (p >= 1f) {
 				enabled = false;

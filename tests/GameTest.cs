@@ -1,0 +1,68 @@
+// Test base: a fresh world per test, booted through the host as the start command does, with the console captured.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	public abstract class GameTest : IDisposable
+	{
+		protected readonly string Data = Path.Combine(Path.GetTempPath(), "tcp-test-" + Guid.NewGuid().ToString("N"));
+		protected Host.Game Game;
+		private readonly StringWriter output = new StringWriter();
+		private readonly TextWriter console = Console.Out;
+
+		protected GameTest()
+		{
+			Console.SetOut(output);
+			Boot();
+		}
+
+		// Starts the program again on the same save folder, as a second launch does.
+		protected void Boot()
+		{
+			Game = new Host.Game();
+			Game.Start(Data);
+		}
+
+		protected void Restart()
+		{
+			Game.End();
+			Boot();
+		}
+
+		// Runs command lines as a player types them; returns what they printed, game lines included.
+		protected string Run(params string[] lines)
+		{
+			int from = output.GetStringBuilder().Length;
+			foreach (string line in lines) Game.Run(line);
+			return output.ToString().Substring(from);
+		}
+
+		protected string Look()
+		{
+			return Game.Look();
+		}
+
+		protected static T Find<T>(string name) where T : Component
+		{
+			GameObject go = Host.Game.FindActive(name);
+			return go == null ? null : go.GetComponent<T>();
+		}
+
+		protected static int Points
+		{
+			get { return PlayerPrefs.GetInt(Define.SAVE_POINT, 0); }
+		}
+
+		public void Dispose()
+		{
+			Game.End();
+			Console.SetOut(console);
+			try { Directory.Delete(Data, true); } catch (IOException) { }
+		}
+	}
+}
