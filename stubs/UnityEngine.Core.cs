@@ -630,14 +630,15 @@ namespace UnityEngine
 			endOfFrame = true;
 			RunCoroutines(true);
 			endOfFrame = false;
-			for (int i = 0; i < destroyQueue.Count; i++) DestroyNow(destroyQueue[i]);
-			destroyQueue.Clear();
 			if (pendingLoad != null)
 			{
 				string name = pendingLoad;
 				pendingLoad = null;
 				LoadNow(name);
 			}
+			// After the load, so that copies destroying themselves in Awake are gone before any Start.
+			for (int i = 0; i < destroyQueue.Count; i++) DestroyNow(destroyQueue[i]);
+			destroyQueue.Clear();
 			Input.EndFrame();
 			inFrame = false;
 			objects.RemoveAll(o => o.destroyed);
