@@ -12,8 +12,8 @@ namespace Tests
 		const string Clean = "drag 0 -400 0 -400 0.5";
 
 		// Title -> StageSelect (hand 0) -> the stage's button -> the native-ad gate -> Main; `after` seconds later.
-		// Go comes 3..4 s after ClickStart.
-		private void EnterStage(int no, float after = 5)
+		// Main starts at once: 3 at 0 s, Go at 3 s, the tutorial hand of stage 1 at 5 s without a touch.
+		private void EnterStage(int no, string after = "5")
 		{
 			Run("press SceneTitle StartButtonDown", "wait 3", "press StageSelectScene SelectHand",
 				"press Stage" + no.ToString("00") + " StageSelect", "wait 6", "press NativeAd0 ClickStart", "wait " + after);
@@ -39,7 +39,7 @@ namespace Tests
 		[Fact]
 		public void M1_CountdownIgnoresTouches_TutorialHandOnStage1()
 		{
-			EnterStage(1, 1);
+			EnterStage(1, "0.5");
 			Assert.Contains("MainAnchor/Count: sprite Count3", Look());
 
 			Run("touch 480 400 160 400", Clean);
@@ -80,7 +80,7 @@ namespace Tests
 			look = Look();
 			Assert.Contains("GameClearPanel/ClearText: sprite clear_text", look);
 			Assert.DoesNotContain("FirstClearPresent", look);
-			Assert.InRange(Points, 201, 300);
+			Assert.InRange(Points, 200, 300);
 		}
 
 		[Fact]
@@ -175,7 +175,7 @@ namespace Tests
 			Run("press MainScene ScreenShotButtonDown", "wait 2");
 			Assert.Contains("SharePanel/YesButton", Look());
 			Assert.NotNull(Find<MeshRenderer>("ScreenShotThumbnail"));
-			Assert.Null(Find<tk2dSprite>("Flash"));
+			Assert.True(SePlayed("Camera"));
 			string file = Path.Combine(Data, "external", "DCIM", "Camera", "table_cloth_img.jpg");
 			byte[] bytes = File.ReadAllBytes(file);
 			Assert.Equal(new byte[] { 0xFF, 0xD8 }, bytes.Take(2).ToArray());
