@@ -521,10 +521,6 @@ namespace UnityEngine
 			if (go.activeInHierarchy != was) Engine.ChangedActive(go, !was);
 		}
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) { return children[index]; }
-
 		// A path of child names, "a/b", inactive children included.
 		public Transform Find(string name)
 		{

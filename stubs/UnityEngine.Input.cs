@@ -110,7 +110,6 @@ namespace UnityEngine
 
 		public static int touchCount { get { return current.Length; } }
 
-		public static Touch GetTouch(int index) { return current[index]; }
 
 		public static Vector3 mousePosition { get { return mouse; } }
 

@@ -135,7 +135,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 	}
 
 	public class TextAsset : Object
@@ -214,9 +213,7 @@ namespace UnityEngine
 			if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
 		}
 
-		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
 
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 
 		public void ReadPixels(Rect source, int destX, int destY) { }
 
@@ -329,7 +326,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public bool orthographic;
-		public float orthographicSize = 5f;
 
 		public static Camera main
 		{
@@ -394,18 +390,15 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public RigidbodyConstraints constraints;
 		public bool isKinematic;
-		public bool useGravity = true;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { }
 		public void WakeUp() { }
-		public void Sleep() { }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
@@ -517,7 +510,6 @@ namespace UnityEngine
 
 		public void Play() { isPlaying = true; }
 		public void PlayDelayed(float delay) { isPlaying = true; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 		public void Stop() { isPlaying = false; }
 	}
 

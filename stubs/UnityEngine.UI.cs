@@ -11,12 +11,6 @@ namespace UnityEngine
 		public Vector2 sizeDelta = new Vector2(100, 100);
 
 		public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
-
-		public Vector2 anchoredPosition
-		{
-			get { return localPosition; }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		}
 	}
 }
 
