@@ -151,31 +151,21 @@ namespace Tests
 		[Fact]
 		public void E3_FailedPullEnds_Japanese_InterstitialAfterSeven()
 		{
-			string lang = Environment.GetEnvironmentVariable("LANG"), all = Environment.GetEnvironmentVariable("LC_ALL");
-			Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
-			Environment.SetEnvironmentVariable("LC_ALL", null);
-			try
+			Language("ja_JP.UTF-8");
+			EnterToGo();
+			for (int i = 0; i < 7; i++)
 			{
-				EnterToGo();
-				for (int i = 0; i < 7; i++)
-				{
-					Pull("0.2");
-					Run("wait 1.2");
-				}
-				Assert.Matches(@"^残り \d+\.\d 秒$", Find<TextMesh>("LimitTime").text);
-				Assert.True(Timer() > 20);
-				// Let go after 40 px: the cloth is still under a dish.
-				string printed = Run("touch 480 400 160 400", "drag 0 -40 0 -40 0.2", "release", "wait 3");
-				string look = Look();
-				Assert.Contains("ResultPanel/Score: text \"7 枚\"", look);
-				Assert.Contains("ResultPanel/HighScore: text \"7 枚\"", look);
-				Assert.Contains("[Ad] imobile show imobile_spot_in_1", printed);
+				Pull("0.2");
+				Run("wait 1.2");
 			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("LANG", lang);
-				Environment.SetEnvironmentVariable("LC_ALL", all);
-			}
+			Assert.Matches(@"^残り \d+\.\d 秒$", Find<TextMesh>("LimitTime").text);
+			Assert.True(Timer() > 20);
+			// Let go after 40 px: the cloth is still under a dish.
+			string printed = Run("touch 480 400 160 400", "drag 0 -40 0 -40 0.2", "release", "wait 3");
+			string look = Look();
+			Assert.Contains("ResultPanel/Score: text \"7 枚\"", look);
+			Assert.Contains("ResultPanel/HighScore: text \"7 枚\"", look);
+			Assert.Contains("[Ad] imobile show imobile_spot_in_1", printed);
 		}
 
 		[Fact]

@@ -14,9 +14,13 @@ namespace Tests
 		protected Host.Game Game;
 		private readonly StringWriter output = new StringWriter();
 		private readonly TextWriter console = Console.Out;
+		private readonly string lcAll = Environment.GetEnvironmentVariable("LC_ALL");
+		private readonly string lang = Environment.GetEnvironmentVariable("LANG");
 
+		// Every test starts on an English device.
 		protected GameTest()
 		{
+			Language("en_US.UTF-8");
 			Console.SetOut(output);
 			Boot();
 		}
@@ -26,6 +30,13 @@ namespace Tests
 		{
 			Game = new Host.Game();
 			Game.Start(Data);
+		}
+
+		// Sets the device language as the stand-in reads it; Dispose puts the machine's back.
+		protected static void Language(string value)
+		{
+			Environment.SetEnvironmentVariable("LC_ALL", null);
+			Environment.SetEnvironmentVariable("LANG", value);
 		}
 
 		protected void Restart()
@@ -62,6 +73,8 @@ namespace Tests
 		{
 			Game.End();
 			Console.SetOut(console);
+			Environment.SetEnvironmentVariable("LC_ALL", lcAll);
+			Environment.SetEnvironmentVariable("LANG", lang);
 			try { Directory.Delete(Data, true); } catch (IOException) { }
 		}
 	}

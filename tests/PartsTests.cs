@@ -41,10 +41,9 @@ namespace Tests
 		[Fact]
 		public void O2_Localize_ShowsDeviceLanguageOnStartAndEnable_AndLocalizeFlips()
 		{
-			string lang = Environment.GetEnvironmentVariable("LC_ALL");
 			try
 			{
-				Environment.SetEnvironmentVariable("LC_ALL", "ja_JP.UTF-8");
+				Language("ja_JP.UTF-8");
 				GameObject label = null;
 				Engine.Build(() =>
 				{
@@ -74,7 +73,6 @@ namespace Tests
 			}
 			finally
 			{
-				Environment.SetEnvironmentVariable("LC_ALL", lang);
 				LocalizeUI.m_LocalizeList.Clear();
 			}
 		}
@@ -252,11 +250,10 @@ namespace Tests
 		[Fact]
 		public void O10_AdManagerCalls_ReachTheAdNetworks()
 		{
-			string lang = Environment.GetEnvironmentVariable("LC_ALL");
 			int balance = TapjoyUnity.Tapjoy.Balance;
 			try
 			{
-				Environment.SetEnvironmentVariable("LC_ALL", "ja_JP.UTF-8");
+				Language("ja_JP.UTF-8");
 				Restart();
 				AdManager ad = AdManager.Instance;
 				string jp = Printed(() =>
@@ -270,7 +267,7 @@ namespace Tests
 				Assert.Matches(@"^\[Ad\] imobile banner imobile_banner_top TOP view (\d+)\n\[Ad\] imobile view \1 visible False\n"
 					+ @"\[Ad\] imobile show imobile_spot_in_1\n\[Ad\] imobile show imobile_wall\n\[Ad\] imobile show imobile_textpopup\n$", jp);
 
-				Environment.SetEnvironmentVariable("LC_ALL", "en_US.UTF-8");
+				Language("en_US.UTF-8");
 				Restart();
 				ad = AdManager.Instance;
 				TapjoyUnity.Tapjoy.Balance = 30;
@@ -311,7 +308,6 @@ namespace Tests
 			}
 			finally
 			{
-				Environment.SetEnvironmentVariable("LC_ALL", lang);
 				TapjoyUnity.Tapjoy.Balance = balance;
 			}
 		}

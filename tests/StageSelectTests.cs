@@ -5,24 +5,13 @@ using Xunit;
 
 namespace Tests
 {
-	public class StageSelectTests : GameTest, IDisposable
+	public class StageSelectTests : GameTest
 	{
-		private readonly string lcAll = Environment.GetEnvironmentVariable("LC_ALL");
-		private readonly string lang = Environment.GetEnvironmentVariable("LANG");
-
 		// Sets the device language, then goes from the title to the stage select, as a player does.
 		private string Enter(string language = "en_US.UTF-8")
 		{
-			Environment.SetEnvironmentVariable("LC_ALL", null);
-			Environment.SetEnvironmentVariable("LANG", language);
+			Language(language);
 			return Run("press SceneTitle StartButtonDown", "wait 3");
-		}
-
-		void IDisposable.Dispose()
-		{
-			Environment.SetEnvironmentVariable("LC_ALL", lcAll);
-			Environment.SetEnvironmentVariable("LANG", lang);
-			Dispose();
 		}
 
 		[Fact]

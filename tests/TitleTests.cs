@@ -18,29 +18,10 @@ namespace Tests
 			return Find<tk2dSprite>(name).spriteName;
 		}
 
-		// Runs the body with the device language set, then puts the environment back.
-		private static void WithLanguage(string lang, Action body)
-		{
-			string all = Environment.GetEnvironmentVariable("LC_ALL");
-			string old = Environment.GetEnvironmentVariable("LANG");
-			try
-			{
-				Environment.SetEnvironmentVariable("LC_ALL", null);
-				Environment.SetEnvironmentVariable("LANG", lang);
-				body();
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("LC_ALL", all);
-				Environment.SetEnvironmentVariable("LANG", old);
-			}
-		}
-
 		[Fact]
 		public void T1_FirstLaunchSetsUpSaveOpensHelpShowsHandAndAsksForAds()
 		{
-			string printed = "";
-			WithLanguage("en_US.UTF-8", () => printed = Run("wait 1"));
+			string printed = Run("wait 1");
 
 			Assert.Equal(0, PlayerPrefs.GetInt(Define.SAVE_STAGE_ISUNLOCK + "000", -1));
 			Assert.Equal(1, PlayerPrefs.GetInt(Define.SAVE_HAND_ISUNLOCK + "000", -1));
@@ -163,8 +144,10 @@ namespace Tests
 		public void T6_ShareFollowsTheLanguageAndTheDeveloperPageOpens()
 		{
 			Run("wait 1");
-			WithLanguage("ja_JP.UTF-8", () => Assert.Contains("[Share] [俺に引けないテーブルクロスはない！！]", Run("press SceneTitle ShareButtonDown")));
-			WithLanguage("en_US.UTF-8", () => Assert.Contains("[Share] [There's no tablecloth I can't pull!!]", Run("press SceneTitle ShareButtonDown")));
+			Language("ja_JP.UTF-8");
+			Assert.Contains("[Share] [俺に引けないテーブルクロスはない！！]", Run("press SceneTitle ShareButtonDown"));
+			Language("en_US.UTF-8");
+			Assert.Contains("[Share] [There's no tablecloth I can't pull!!]", Run("press SceneTitle ShareButtonDown"));
 			Assert.Contains("[OpenURL] https://play.google.com/store/apps/dev?id=", Run("press SceneTitle LormeRioButtonDown"));
 		}
 
