@@ -33,9 +33,9 @@ namespace Host
 			throw new MissingFieldException(target.GetType().Name, field);
 		}
 
-		public static tk2dSprite Sprite(string name, GameObject parent, string sprite, tk2dSpriteCollectionData col = null)
+		public static tk2dSprite Sprite(string name, GameObject parent, string sprite, float x = 0, float y = 0, tk2dSpriteCollectionData col = null)
 		{
-			tk2dSprite s = Obj(name, parent).AddComponent<tk2dSprite>();
+			tk2dSprite s = Obj(name, parent, x, y).AddComponent<tk2dSprite>();
 			// A placeholder name of the builder's own joins the common collection, so the sprite shows it.
 			if (col == null && !Art.Common.spriteNames.Contains(sprite)) Art.Common.spriteNames.Add(sprite);
 			s.Collection = col ?? Art.Common;
@@ -43,9 +43,9 @@ namespace Host
 			return s;
 		}
 
-		public static TextMesh Text(string name, GameObject parent, string text)
+		public static TextMesh Text(string name, GameObject parent, string text, float x = 0, float y = 0)
 		{
-			TextMesh t = Obj(name, parent).AddComponent<TextMesh>();
+			TextMesh t = Obj(name, parent, x, y).AddComponent<TextMesh>();
 			t.text = text;
 			return t;
 		}

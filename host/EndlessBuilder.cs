@@ -22,11 +22,9 @@ namespace Host
 				Stages.Table("TableSchool", prefabs).gameObject, Stages.Table("TableOldWood", prefabs).gameObject };
 			scene.table = B.Obj("Table", null, 0, 0, Stages.TABLE_Z);
 
-			scene.mLimitTimeBack = B.Sprite("LimitTimeBack", ui, "time_back").gameObject;
-			scene.mLimitTimeBack.transform.localPosition = new Vector3(500, 500, 0);
+			scene.mLimitTimeBack = B.Sprite("LimitTimeBack", ui, "time_back", 500, 500).gameObject;
 			scene.mLimitTimeText = B.Text("LimitTime", scene.mLimitTimeBack, "");
-			scene.timePlusText = B.Text("TimePlus", ui, "+1.5");
-			scene.timePlusText.transform.localPosition = new Vector3(200, 430, 0);
+			scene.timePlusText = B.Text("TimePlus", ui, "+1.5", 200, 430);
 			scene.timePlusText.color = new Color(1, 1, 1, 0);
 			scene.mFirstSprite = B.Sprite("FirstHelp", ui, "endless_help").gameObject;
 			scene.mFirstSprite.SetActive(false);
@@ -39,8 +37,7 @@ namespace Host
 
 			// Off screen until StartDirection drops the title and buttons in and shows the result.
 			GameOverEndless over = B.Add<GameOverEndless>(B.Obj("GameOver", ui));
-			over.mGameOverTitle = B.Sprite("GameOverTitle", over.gameObject, "gameover_text").gameObject;
-			over.mGameOverTitle.transform.localPosition = new Vector3(0, 900, 0);
+			over.mGameOverTitle = B.Sprite("GameOverTitle", over.gameObject, "gameover_text", 0, 900).gameObject;
 			tk2dSprite[] buttons = Stages.Buttons(over.gameObject, -900, "Retry", "Title");
 			over.mRetryButton = buttons[0].gameObject;
 			over.mTitleButton = buttons[1].gameObject;

@@ -35,8 +35,7 @@ namespace Host
 			clear.backSprite = B.Sprite("ClearBack", clear.gameObject, "clear_back").gameObject;
 			clear.backSprite.SetActive(false);
 			clear.mClearEffect = B.Add<ParticleSystem>(B.Obj("ClearEffect", clear.gameObject));
-			clear.mClearText = B.Sprite("ClearText", panel, "clear_text");
-			clear.mClearText.transform.localPosition = new Vector3(0, 300, 0);
+			clear.mClearText = B.Sprite("ClearText", panel, "clear_text", 0, 300);
 			clear.mClearText.transform.localScale = new Vector3(0.1f, 0.1f, 1);
 			clear.mTweenAnchorPos = new GameObject[] { B.Obj("PresentAnchor0", panel, 250, -100),
 				B.Obj("PresentAnchor1", panel, -200, -100), B.Obj("PresentAnchor2", panel, 0, -100), B.Obj("PresentAnchor3", panel, 200, -100) };
@@ -50,8 +49,7 @@ namespace Host
 
 			// Off screen until StartDirection drops the title and buttons in.
 			GameOver over = B.Add<GameOver>(B.Obj("GameOver", ui));
-			over.mGameOverTitle = B.Sprite("GameOverTitle", over.gameObject, "gameover_text").gameObject;
-			over.mGameOverTitle.transform.localPosition = new Vector3(0, 900, 0);
+			over.mGameOverTitle = B.Sprite("GameOverTitle", over.gameObject, "gameover_text", 0, 900).gameObject;
 			tk2dSprite[] buttons = Stages.Buttons(over.gameObject, -900, "Retry", "Title");
 			over.mRetryButton = buttons[0].gameObject;
 			over.mTitleButton = buttons[1].gameObject;
@@ -62,9 +60,7 @@ namespace Host
 
 		static GameObject Present(string name, GameObject parent, string sprite)
 		{
-			GameObject go = B.Sprite(name, parent, sprite).gameObject;
-			go.transform.localPosition = new Vector3(500, -100, 0);
-			return go;
+			return B.Sprite(name, parent, sprite, 500, -100).gameObject;
 		}
 	}
 }

@@ -40,21 +40,21 @@ namespace Host
 			// Dialogs of the hand panel.
 			scene.mHandReleasePanel = Host.Build.Obj("HandReleasePanel", anchor, 0, 0, -5);
 			Host.Build.Sprite("Window", scene.mHandReleasePanel, "dialog_release");
-			scene.mReleaseDialogText1 = Text("Text1", scene.mHandReleasePanel, 0, 80);
-			scene.mReleaseDialogText2 = Text("Text2", scene.mHandReleasePanel, 0, 20);
-			TitleBuilder.Sprite("YesButton", scene.mHandReleasePanel, "btn_yes", -120, -100);
-			TitleBuilder.Sprite("NoButton", scene.mHandReleasePanel, "btn_no", 120, -100);
+			scene.mReleaseDialogText1 = Host.Build.Text("Text1", scene.mHandReleasePanel, "", 0, 80);
+			scene.mReleaseDialogText2 = Host.Build.Text("Text2", scene.mHandReleasePanel, "", 0, 20);
+			Host.Build.Sprite("YesButton", scene.mHandReleasePanel, "btn_yes", -120, -100);
+			Host.Build.Sprite("NoButton", scene.mHandReleasePanel, "btn_no", 120, -100);
 			scene.mHandReleasePanel.SetActive(false);
 
 			scene.mPointNonePanel = Host.Build.Obj("PointNonePanel", anchor, 0, 0, -5);
 			Host.Build.Sprite("Window", scene.mPointNonePanel, Define.IsEnglishLanguage() ? "dialog_point_none_english" : "dialog_point_none");
-			TitleBuilder.Sprite("OkButton", scene.mPointNonePanel, "btn_ok", 0, -100);
+			Host.Build.Sprite("OkButton", scene.mPointNonePanel, "btn_ok", 0, -100);
 			scene.mPointNonePanel.SetActive(false);
 
 			GameObject pointGet = Host.Build.Obj("PointGetWindow", anchor, 0, 0, -6);
 			scene.mPointGetWindow = Host.Build.Add<PointGetDirection>(pointGet);
 			scene.mPointGetWindow.pointGetWindow = Host.Build.Sprite("Window", pointGet, Define.IsEnglishLanguage() ? "point_get_window_english" : "point_get_window").gameObject;
-			TitleBuilder.Sprite("CloseButton", scene.mPointGetWindow.pointGetWindow, "btn_close", 0, -150);
+			Host.Build.Sprite("CloseButton", scene.mPointGetWindow.pointGetWindow, "btn_close", 0, -150);
 			scene.mPointGetWindow.pointEffect = Host.Build.Add<ParticleSystem>(Host.Build.Obj("PointEffect", pointGet));
 			pointGet.SetActive(false);
 
@@ -67,7 +67,7 @@ namespace Host
 			GameObject panel = Host.Build.Obj("HandSelectPanel", anchor);
 			scene.mHandSelectPanel = panel;
 			Host.Build.Sprite("Back", panel, "hand_select_back").transform.localPosition = new Vector3(0, 0, 10);
-			Host.Build.Sprite("Title", panel, Define.IsEnglishLanguage() ? "hand_select_title_english" : "hand_select_title").transform.localPosition = new Vector3(0, 500, 0);
+			Host.Build.Sprite("Title", panel, Define.IsEnglishLanguage() ? "hand_select_title_english" : "hand_select_title", 0, 500);
 
 			// The carousel: the row slides by one spacing a hand; hand N sits at -N spacings, so at anchor N it is
 			// in the middle.
@@ -87,26 +87,26 @@ namespace Host
 				hand.mHandName = HandNames[n];
 				hand.mHandNameEnglish = HandNamesEnglish[n];
 				tk2dSpriteCollectionData col = Art.Hands(n);
-				hand.mHandRight = Host.Build.Sprite("Right", go, "Par_" + n + "_0", col);
+				hand.mHandRight = Host.Build.Sprite("Right", go, "Par_" + n + "_0", col: col);
 				hand.mHandRight.transform.localPosition = new Vector3(90, 0, 0);
-				hand.mHandLeft = Host.Build.Sprite("Left", go, "Par_" + n + "_0", col);
+				hand.mHandLeft = Host.Build.Sprite("Left", go, "Par_" + n + "_0", col: col);
 				hand.mHandLeft.SetSprite("Par_" + n + "_1");
 				hand.mHandLeft.transform.localPosition = new Vector3(-90, 0, 0);
 				hand.mFadeImage = Host.Build.Sprite("Fade", go, "hand_fade").gameObject;
 				hand.mFadeImage.GetComponent<tk2dSprite>().color = new Color(0, 0, 0, 0.5f);
-				hand.mLockImage = TitleBuilder.Sprite("Lock", go, "hand_lock", 0, 0).gameObject;
+				hand.mLockImage = Host.Build.Sprite("Lock", go, "hand_lock", 0, 0).gameObject;
 				hand.mPriceText = Number("Price", go, 0, -180);
-				hand.mNameText = Text("Name", go, 0, 200);
+				hand.mNameText = Host.Build.Text("Name", go, "", 0, 200);
 			}
 
-			scene.mRightArrowHand = TitleBuilder.Sprite("RightArrowHand", panel, "arrow_right", 270, 0);
-			scene.mLeftArrowHand = TitleBuilder.Sprite("LeftArrowHand", panel, "arrow_left", -270, 0);
-			scene.mButtonFrame = TitleBuilder.Sprite("SelectButtonFrame", panel, "btn_frame", 0, -330);
-			scene.mButtonSprite = TitleBuilder.Sprite("SelectButton", panel, "Return", 0, -330);
-			TitleBuilder.Sprite("BackButton", panel, "btn_back", -230, -480);
-			TitleBuilder.Sprite("PointLabel", panel, "point_label", -120, 400);
+			scene.mRightArrowHand = Host.Build.Sprite("RightArrowHand", panel, "arrow_right", 270, 0);
+			scene.mLeftArrowHand = Host.Build.Sprite("LeftArrowHand", panel, "arrow_left", -270, 0);
+			scene.mButtonFrame = Host.Build.Sprite("SelectButtonFrame", panel, "btn_frame", 0, -330);
+			scene.mButtonSprite = Host.Build.Sprite("SelectButton", panel, "Return", 0, -330);
+			Host.Build.Sprite("BackButton", panel, "btn_back", -230, -480);
+			Host.Build.Sprite("PointLabel", panel, "point_label", -120, 400);
 			scene.mNumberSpriteManager = Number("Point", panel, 60, 400);
-			scene.mPointGetButton = TitleBuilder.Sprite("PointGetButton", panel, Define.IsEnglishLanguage() ? "btn_point_get_english" : "btn_point_get", 230, -480);
+			scene.mPointGetButton = Host.Build.Sprite("PointGetButton", panel, Define.IsEnglishLanguage() ? "btn_point_get_english" : "btn_point_get", 230, -480);
 		}
 
 		private static void BuildStagePanel(StageSelectScene scene, GameObject frame)
@@ -122,11 +122,11 @@ namespace Host
 
 			// The panel's own buttons, seen by the fixed camera.
 			GameObject ui = Host.Build.Obj("StageHUD", panel, 0, 3000);
-			Host.Build.Sprite("Title", ui, Define.IsEnglishLanguage() ? "stage_select_title_english" : "stage_select_title").transform.localPosition = new Vector3(0, 470, 0);
-			scene.mRightArrowStage = TitleBuilder.Sprite("RightArrowStage", ui, "arrow_right", 270, -40);
-			scene.mLeftArrowStage = TitleBuilder.Sprite("LeftArrowStage", ui, "arrow_left", -270, -40);
-			TitleBuilder.Sprite("TitleButton", ui, "btn_title", -220, -480);
-			scene.mHandSelectButton = TitleBuilder.Sprite("HandSelectButton", ui, "btn_hand_select", 220, -480).gameObject;
+			Host.Build.Sprite("Title", ui, Define.IsEnglishLanguage() ? "stage_select_title_english" : "stage_select_title", 0, 470);
+			scene.mRightArrowStage = Host.Build.Sprite("RightArrowStage", ui, "arrow_right", 270, -40);
+			scene.mLeftArrowStage = Host.Build.Sprite("LeftArrowStage", ui, "arrow_left", -270, -40);
+			Host.Build.Sprite("TitleButton", ui, "btn_title", -220, -480);
+			scene.mHandSelectButton = Host.Build.Sprite("HandSelectButton", ui, "btn_hand_select", 220, -480).gameObject;
 
 			// Four pages of 15 stages, 3 across and 5 down.
 			for (int p = 0; p < 4; p++)
@@ -135,14 +135,14 @@ namespace Host
 				for (int k = 0; k < 15; k++)
 				{
 					int no = p * 15 + k + 1;
-					tk2dSprite sprite = TitleBuilder.Sprite("Stage" + no.ToString("00"), page, "btn_stageselect", (k % 3 - 1) * 180, 320 - (k / 3) * 150);
+					tk2dSprite sprite = Host.Build.Sprite("Stage" + no.ToString("00"), page, "btn_stageselect", (k % 3 - 1) * 180, 320 - (k / 3) * 150);
 					StageSelectButton button = Host.Build.Add<StageSelectButton>(sprite.gameObject);
 					button.stageNum = no;
 					button.mButtonFrame = frame;
 					button.mScrollManager = scroll;
 					button.mStageSelectScene = scene;
 					button.numSprite = Number("No", sprite.gameObject, 0, 0);
-					button.lockObj = TitleBuilder.Sprite("Lock", sprite.gameObject, "stage_lock", 0, 0).gameObject;
+					button.lockObj = Host.Build.Sprite("Lock", sprite.gameObject, "stage_lock", 0, 0).gameObject;
 				}
 			}
 		}
@@ -174,13 +174,6 @@ namespace Host
 			NumberSpriteManager number = Host.Build.Add<NumberSpriteManager>(Host.Build.Obj(name, parent, x, y));
 			number.mCollection = Art.Common;
 			return number;
-		}
-
-		private static TextMesh Text(string name, GameObject parent, float x, float y)
-		{
-			TextMesh text = Host.Build.Text(name, parent, "");
-			text.transform.localPosition = new Vector3(x, y, 0);
-			return text;
 		}
 	}
 }

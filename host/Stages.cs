@@ -68,11 +68,11 @@ namespace Host
 			B.Set(scene, "mTk2dCamera", c2);
 			GameObject ui = B.Obj("MainAnchor", cam2);
 			B.Set(scene, "handSprite", new tk2dSprite[] {
-				B.Sprite("Hand", B.Obj("HandSpriteR", ui, 150, -450, 20), "Par_0_0", hands),
-				B.Sprite("Hand", B.Obj("HandSpriteL", ui, -150, -450, 20), "Par_0_0", hands) });
+				B.Sprite("Hand", B.Obj("HandSpriteR", ui, 150, -450, 20), "Par_0_0", col: hands),
+				B.Sprite("Hand", B.Obj("HandSpriteL", ui, -150, -450, 20), "Par_0_0", col: hands) });
 			B.Set(scene, "mStartDirectionNo", Hidden(B.Sprite("Count", ui, "Count3")));
 			B.Set(scene, "mCameraFlashImage", Hidden(B.Sprite("Flash", ui, "flash")));
-			B.Sprite("PauseButton", ui, "btn_pause").transform.localPosition = new Vector3(-260, 500, 0);
+			B.Sprite("PauseButton", ui, "btn_pause", -260, 500);
 			GameObject pause = B.Obj("PausePanel", ui);
 			Buttons(pause, -200, "Resume", "Retry", "Title", "Menu", "ScreenShot");
 			pause.SetActive(false);

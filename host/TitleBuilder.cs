@@ -27,31 +27,31 @@ namespace Host
 			title.clothRenderer = Host.Build.Add<ClothRenderer>(cloth);
 			title.titleClothMat = new Material[] { Art.Mat("cloth_red"), Art.Mat("cloth_blue"), Art.Mat("cloth_check") };
 
-			title.knife = Sprite("Knife", root, "knife", 250, -150);
-			title.fork = Sprite("Fork", root, "fork", -250, -150);
+			title.knife = Host.Build.Sprite("Knife", root, "knife", 250, -150);
+			title.fork = Host.Build.Sprite("Fork", root, "fork", -250, -150);
 
-			title.titleObj = Sprite("TitleLogo", root, "title_logo", 0, 320).gameObject;
+			title.titleObj = Host.Build.Sprite("TitleLogo", root, "title_logo", 0, 320).gameObject;
 			title.titleObj.transform.localScale = new Vector3(0.2f, 0.2f, 1f);
 			title.titleObj.transform.localRotation = Quaternion.Euler(0, 0, 30f);
 
-			title.startButton = Sprite("StartButton", root, "btn_start", 0, 40).gameObject;
-			Sprite("EndlessButton", root, "btn_endless", 0, -80);
-			Sprite("HelpButton", root, "btn_help", -225, -430);
-			title.mSoundButton = Host.Build.Add<tk2dButtonController>(Sprite("SoundButton", root, "btn_sound_on", -75, -430).gameObject);
-			Sprite("ShareButton", root, "btn_share", 75, -430);
-			Sprite("LormeRioButton", root, "btn_lormerio", 225, -430);
-			Sprite("DebugButton", root, "btn_debug", 270, 530);
+			title.startButton = Host.Build.Sprite("StartButton", root, "btn_start", 0, 40).gameObject;
+			Host.Build.Sprite("EndlessButton", root, "btn_endless", 0, -80);
+			Host.Build.Sprite("HelpButton", root, "btn_help", -225, -430);
+			title.mSoundButton = Host.Build.Add<tk2dButtonController>(Host.Build.Sprite("SoundButton", root, "btn_sound_on", -75, -430).gameObject);
+			Host.Build.Sprite("ShareButton", root, "btn_share", 75, -430);
+			Host.Build.Sprite("LormeRioButton", root, "btn_lormerio", 225, -430);
+			Host.Build.Sprite("DebugButton", root, "btn_debug", 270, 530);
 
 			title.debugWindow = Host.Build.Obj("DebugWindow", root, 0, 0, -5);
 			Host.Build.Sprite("Window", title.debugWindow, "debug_window");
-			Sprite("DebugInitButton", title.debugWindow, "btn_debug_init", 0, 0);
+			Host.Build.Sprite("DebugInitButton", title.debugWindow, "btn_debug_init", 0, 0);
 			title.debugWindow.SetActive(false);
 
 			// Both hands move to anchor when a game starts; the hand sprites inside them move to handAnchor.
 			title.handR = Host.Build.Obj("HandR", root, 160, -230);
-			title.rightHand = Host.Build.Sprite("RightHand", title.handR, "Par_0_0", Art.Hands1);
+			title.rightHand = Host.Build.Sprite("RightHand", title.handR, "Par_0_0", col: Art.Hands1);
 			title.handL = Host.Build.Obj("HandL", root, -160, -230);
-			title.leftHand = Host.Build.Sprite("LeftHand", title.handL, "Par_0_1", Art.Hands1);
+			title.leftHand = Host.Build.Sprite("LeftHand", title.handL, "Par_0_1", col: Art.Hands1);
 			title.anchor = Host.Build.Obj("HandMoveAnchor", root, 0, -250);
 			title.handAnchor = Host.Build.Obj("HandAnchor", root, 0, -250);
 
@@ -63,7 +63,7 @@ namespace Host
 			page.mBackImage.color = Color.clear;
 			page.mHelpPage = Host.Build.Sprite("Page", help, Define.IsEnglishLanguage() ? "help_page_english" : "help_page");
 			page.mHelpPage.transform.localPosition = new Vector3(-1000f, 50f, -1f);
-			Sprite("CloseButton", page.mHelpPage.gameObject, "btn_close", 230, 420);
+			Host.Build.Sprite("CloseButton", page.mHelpPage.gameObject, "btn_close", 230, 420);
 			help.SetActive(false);
 			title.mHelpPage = page;
 		}
@@ -78,13 +78,6 @@ namespace Host
 			Host.Build.Add<tk2dCamera>(go);
 			Host.Build.Obj("MainAnchor", go, 0, 0, 10);
 			return go;
-		}
-
-		public static tk2dSprite Sprite(string name, GameObject parent, string sprite, float x, float y)
-		{
-			tk2dSprite s = Host.Build.Sprite(name, parent, sprite);
-			s.transform.localPosition = new Vector3(x, y, 0);
-			return s;
 		}
 	}
 }
