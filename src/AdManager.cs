@@ -313,9 +313,9 @@ public class AdManager : MonoBehaviour {
 	/// Numbers other than 0 or 1 fall back to spot 0.
 	/// </summary>
 	public void ShowiMobileSpotIn(int _no = 0) {
-		// Random.Range(0,100) gives 0–99 and the test is <=, so a value of 0 still shows about 1%
-		// of the time, and 99 or more always shows.
-		if( UnityEngine.Random.Range( 0, 100 ) <= I_MOBILE_PERCENTAGE ) {
+		// Random.Range(0,100) gives 0–99 and the test is <, so a value of 0 never shows, and 100
+		// or more always shows.
+		if( UnityEngine.Random.Range( 0, 100 ) < I_MOBILE_PERCENTAGE ) {
 			switch(_no) {
 			case 0:
 			{
@@ -936,8 +936,8 @@ public class AdManager : MonoBehaviour {
 		
 		Debug.Log("--------------------------------");
 
-		// This runs on every V4VC result, whatever the value of success, so points are awarded and
-		// the cooldown starts even when the network reports failure.
+		// Points and the cooldown only follow a successful V4VC result.
+		if (!success) return;
 		SingletonMonoBehaviour<StageSelectScene>.Instance.PointGet();
 		
 		PlayerPrefs.SetInt(MOVIE_AD_FLG,1);
@@ -951,6 +951,12 @@ public class AdManager : MonoBehaviour {
 		// would be caught by the earlier branch.
 		if ( ev.Contains("REWARDAPPROVEDINFO") )
 		{
+			SingletonMonoBehaviour<StageSelectScene>.Instance.PointGet();
+			
+			PlayerPrefs.SetInt(MOVIE_AD_FLG,1);
+			System.DateTime saveTime = System.DateTime.Now;
+			PlayerPrefs.SetString(MOVIE_AD_SAVE_TIME, saveTime.ToBinary ().ToString ());
+			PlayerPrefs.Save();
 		}
 		else if ( ev.Contains("LOADEDREWARDED") )
 		{
@@ -963,12 +969,6 @@ public class AdManager : MonoBehaviour {
 			// A new rewarded ad is loaded as soon as the current one closes, so the next
 			// PlayVideoAd call can find it ready.
 			AppLovin.LoadRewardedInterstitial();
-			SingletonMonoBehaviour<StageSelectScene>.Instance.PointGet();
-			
-			PlayerPrefs.SetInt(MOVIE_AD_FLG,1);
-			System.DateTime saveTime = System.DateTime.Now;
-			PlayerPrefs.SetString(MOVIE_AD_SAVE_TIME, saveTime.ToBinary ().ToString ());
-			PlayerPrefs.Save();
 		}
 	}
 

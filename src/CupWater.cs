@@ -51,10 +51,10 @@ public class CupWater : MonoBehaviour {
 		}
 		else
 		{
-			// The random index picks only the material; juiceList keeps its own value, so the
-			// spill colour below may not match the drink.
+			// The random index picks the material and the drink, so the spill colour below matches.
 			int juice = UnityEngine.Random.Range(0 , colorList.Length);
 			waterRenderer.material = colorList[juice];
+			juiceList = (JuiceList)juice;
 		}
 	}
 	

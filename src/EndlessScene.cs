@@ -352,7 +352,7 @@ public class EndlessScene : MonoBehaviour {
 
 			//タッチした座標が、画面の上から10%以内なら反応しない
 			if(touch.position.y > Screen.height*0.9f){
-				return;
+				continue;
 			}
 			
 			switch(touch.phase)
@@ -558,6 +558,7 @@ public class EndlessScene : MonoBehaviour {
 		mStageData = useStagePrfObj.GetComponent<StageData>();
 		useStagePrfObj.transform.SetParent(stageAnchor.transform);
 		useStagePrfObj.transform.localPosition = Vector3.zero;
+		mClearPullSpeed = mStageData.mPullSpeedPercent;
 		
 		//ライトの制御
 		if(mStageData.isLight){
@@ -586,8 +587,8 @@ public class EndlessScene : MonoBehaviour {
 		}
 		
 		//新しい布を変更
-		Vector3 useClothPos = clothAnchor[0].transform.position;
-		GameObject useClothObj = (GameObject)Instantiate(clothObj[0],useClothPos,Quaternion.identity);
+		Vector3 useClothPos = clothAnchor[(int)mStageData.tableType].transform.position;
+		GameObject useClothObj = (GameObject)Instantiate(clothObj[(int)mStageData.tableType],useClothPos,Quaternion.identity);
 		// The old cloth is destroyed only after the new one exists, so mClothInteractive is never
 		// left pointing at nothing.
 		Destroy(mClothInteractive.gameObject);
@@ -599,6 +600,8 @@ public class EndlessScene : MonoBehaviour {
 		useClothRender.material.color = mStageData.GetClothColor();
 		
 		//以下ゲームを上手く進行させるためのbool分を初期化
+		StopCoroutine("CheckTime");
+		isPlaySE		= false;
 		isCheck 		= false;
 		isGameEnd 		= false;
 		isTimeCheck		= false;
@@ -761,7 +764,7 @@ public class EndlessScene : MonoBehaviour {
 	private void CheckGameClear() {
 		
 		// touchDeltaPosMax is in screen pixels per frame from the last grab; the pull sound plays
-		// once per run because isPlaySE is not reset.
+		// once per table, as CreateTable resets isPlaySE.
 		if(!isPlaySE && touchDeltaPosMax > 6.0f && isHandActive[(int)_handNo.Right] && isHandActive[(int)_handNo.Left]){
 			SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("cloth_pull_01");
 			isPlaySE = true;

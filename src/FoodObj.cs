@@ -35,8 +35,6 @@ public class FoodObj : MonoBehaviour {
 	void OnCollisionEnter (Collision col) {
 		// ゲームオーバー判定
 		if( mIsGameOver ){
-			// mIsGameOver is never set here, so each touch with the table calls StateGameOver
-			// again.
 			return;
 		}
 		// テーブルに触れたらゲームオーバー
@@ -48,6 +46,7 @@ public class FoodObj : MonoBehaviour {
 				// Runs when no main scene was found; with neither set, this reference is null.
 				mEndlessScene.StateGameOver();
 			}
+			mIsGameOver = true;
 		}
 	}
 }

@@ -36,7 +36,6 @@ public class JintaimokeiObj : MonoBehaviour {
 	void OnCollisionEnter (Collision col) {
 		// ゲームオーバー判定
 		if( mIsGameOver ){
-			// mIsGameOver is never set, so every table contact repeats the game-over call.
 			return;
 		}
 		// テーブルに触れたらゲームオーバー
@@ -47,6 +46,7 @@ public class JintaimokeiObj : MonoBehaviour {
 			}else{
 				mEndlessScene.StateGameOver();
 			}
+			mIsGameOver = true;
 		}
 	}
 }

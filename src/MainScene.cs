@@ -346,7 +346,7 @@ public class MainScene : MonoBehaviour
 
             // リセットボタン上の場合入力を受け付けない
             if (touch.position.y > Screen.height * 0.9f) {
-                return;
+                continue;
             }
 
             switch (touch.phase)

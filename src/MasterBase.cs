@@ -1,5 +1,6 @@
 using System.Reflection;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class MasterBase
 {
@@ -21,9 +22,9 @@ public class MasterBase
         var memberInfo = this.GetType().GetProperty(key, (System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance));
         if (memberInfo.PropertyType == typeof(int))
         {
-            // Parsing uses the current culture, so decimal formats depend on the device locale;
-            // bad text throws.
-            memberInfo.SetValue(this, int.Parse(value), null);
+            // Numbers are read in the invariant culture, as the CSV writes them, whatever the device
+            // locale; bad text throws.
+            memberInfo.SetValue(this, int.Parse(value, CultureInfo.InvariantCulture), null);
         }
         else if (memberInfo.PropertyType == typeof(string))
         {
@@ -31,7 +32,7 @@ public class MasterBase
         }
         else if (memberInfo.PropertyType == typeof(double))
         {
-            memberInfo.SetValue(this, double.Parse(value), null);
+            memberInfo.SetValue(this, double.Parse(value, CultureInfo.InvariantCulture), null);
         }
     }
 }

@@ -34,8 +34,8 @@ public class MasterTableBase<T> where T : MasterBase, new()
     private void ParseLine(string line, string[] headerElements)
     {
         var elements = line.Split(new string[] { "," }, StringSplitOptions.None);
-		// Blank lines split to one element and are skipped silently.
-		if (elements.Length == 1) return;
+		// Blank lines are skipped silently.
+		if (line.Trim().Length == 0) return;
         // Rows whose column count differs from the header are logged and dropped, so commas inside
         // fields are not supported.
         if (elements.Length != headerElements.Length)

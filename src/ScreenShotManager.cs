@@ -314,6 +314,9 @@ public class ScreenShotManager : MonoBehaviour
 		mCompleteScreeShot = false;
 
 		//スクショ用テクスチャのサイズを更新
+		// The texture of the last call is freed first, since Texture2D memory is not reclaimed by
+		// garbage collection alone.
+		Destroy(mScreenShotTextrue);
 		if (_width > 0 ||
 		    _height > 0) {
 			// A size of zero or less on one axis falls back to the screen size on that axis, so a
@@ -355,6 +358,7 @@ public class ScreenShotManager : MonoBehaviour
 		}
 		// When _flg is false the thumbnail is only hidden, and no capture is taken.
 		mScreenShotObject.SetActive (_flg);
+		mCompleteScreeShot = true;
 	}
 
 	public void ShareScreeShot()

@@ -647,7 +647,7 @@ public class ScrollManager : StateBaseClass
 	public void ForcingMove( int _anchorNo )
 	{
 		// _anchorNo must be a valid index into mAutoScrollAnchor.
-		mAutoScrollPos = mAutoScrollAnchor[ _anchorNo ];
+		mAutoScrollPos = mAutoScrollAnchor[ _anchorNo ] + mStartPos;
 		mNowAnchorNo = _anchorNo;
 		SetState( StateAutoScroll, true );
 	}
@@ -657,8 +657,8 @@ public class ScrollManager : StateBaseClass
 	{
 		// The jump already places the object on the target, so the auto scroll state ends on its
 		// first frame.
-		mScrollObj.transform.localPosition = mAutoScrollAnchor[ _anchorNo ];
-		mAutoScrollPos = mAutoScrollAnchor[ _anchorNo ];
+		mScrollObj.transform.localPosition = mAutoScrollAnchor[ _anchorNo ] + mStartPos;
+		mAutoScrollPos = mAutoScrollAnchor[ _anchorNo ] + mStartPos;
 		mNowAnchorNo = _anchorNo;
 		SetState( StateAutoScroll, true );
 	}

@@ -31,10 +31,12 @@ public class SpriteButton : MonoBehaviour {
 			// マウスポイント
 			var overlap = Physics2D.OverlapPoint(Input.mousePosition);
 
+			isDown = false;
 			if(overlap != null && overlap.gameObject == gameObject) {
 
 				isDown = true;
 			}
+			isArea = isDown;
 		}
 		// 押しているとき
 		else if( Input.GetMouseButton(0) ) {
@@ -49,7 +51,7 @@ public class SpriteButton : MonoBehaviour {
 				isArea = false;
 			}
 		}
-		else if ( Input.GetMouseButtonUp(0) && isArea ) {
+		else if ( Input.GetMouseButtonUp(0) && isArea && isDown ) {
 
 			endAction.Invoke();
 		}

@@ -82,15 +82,15 @@ public class TableObj : MonoBehaviour
 			ClothColCheck();
 			AddForce();
 
+			// 経過時間リセット
+			timeCnt = 0;
+
 			// After game over, cloth checks and forces keep running but FallCheck is skipped, so
 			// it reports at most once from here.
 			if (isGameOver)
 				return;
 	
 			FallCheck();
-
-			// 経過時間リセット
-			timeCnt = 0;
 		}
 
 		// 経過時間を加算
@@ -214,7 +214,7 @@ public class TableObj : MonoBehaviour
 
 	public void SetGameOver()
 	{
-		isEnable = true;
+		isEnable = false;
 	}
 
 	// 落ちたかどうか

@@ -1,10 +1,12 @@
 // Stands in for the AdColony SDK: its zones report themselves available as soon as the game listens, while
-// Ready is true (a test may clear it); a V4VC video plays to its end at once and reports its reward.
+// Ready is true (a test may clear it); a V4VC video plays to its end at once and reports its reward, or reports
+// a failure while Finish is false (a test's setting).
 using System;
 
 public static class AdColony
 {
 	public static bool Ready = true;
+	public static bool Finish = true;
 	private static string[] zones = new string[0];
 	private static Action<bool, string> availabilityChange;
 
@@ -38,7 +40,7 @@ public static class AdColony
 	{
 		Console.WriteLine("[Ad] AdColony video " + zoneId);
 		if (OnV4VCResult != null) {
-			OnV4VCResult(true, "Points", 1);
+			OnV4VCResult(Finish, "Points", Finish ? 1 : 0);
 		}
 		return true;
 	}

@@ -1,12 +1,13 @@
 // Stands in for the AppLovin SDK: a rewarded video is ready while Ready is true (a test may clear it) and plays
-// to its end at once. Events go by name, as the SDK sends them, to onAppLovinEventReceived on the listener
-// object.
+// to its end at once, or is closed early while Finish is false (a test's setting), with no reward approved.
+// Events go by name, as the SDK sends them, to onAppLovinEventReceived on the listener object.
 using System;
 using UnityEngine;
 
 public static class AppLovin
 {
 	public static bool Ready = true;
+	public static bool Finish = true;
 	private static string listener;
 
 	public static void InitializeSdk()
@@ -38,7 +39,7 @@ public static class AppLovin
 	public static void ShowRewardedInterstitial()
 	{
 		Console.WriteLine("[Ad] AppLovin rewarded video");
-		Send("REWARDAPPROVEDINFO");
+		if (Finish) Send("REWARDAPPROVEDINFO");
 		Send("HIDDENREWARDED");
 	}
 

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -42,7 +43,8 @@ namespace Tests
 			return sets;
 		}
 
-		// The camera, the hands and a new cloth stand at table n (10 units apart), with another stage set than before.
+		// The camera, the hands and a new cloth stand at table n (10 units apart), with another stage set than before;
+		// the cloth is its table type's (the rich table's is 7 wide, the others 6).
 		private static void NewTable(int n)
 		{
 			float x = n * 10;
@@ -51,7 +53,9 @@ namespace Tests
 			Assert.Equal(x + 1.8f, hand.x, 2);
 			Assert.Equal(8.55f, hand.z, 2);
 			Vector3 back = UnityEngine.Object.FindObjectOfType<InteractiveCloth>().vertices[0];
-			Assert.Equal(x - 3f, back.x, 2);
+			StageData stage = null;
+			foreach (Transform t in GameObject.Find("StageAnchor").transform) stage = t.GetComponent<StageData>();
+			Assert.Equal(x - (stage.tableType == StageData.TableType.Rich ? 3.5f : 3f), back.x, 2);
 			Assert.Equal(15.55f, back.z, 2);
 			List<string> sets = Sets();
 			Assert.Equal(n + 1, sets.Count);
@@ -108,6 +112,33 @@ namespace Tests
 				Assert.InRange(Timer() - (before - (Time.time - start) + 1.5f), -0.11f, 0.11f);
 				NewTable(table);
 			}
+		}
+
+		[Fact]
+		public void E2_NewTableTakesItsStagesClothAndPullSpeed_AndWaitsAfreshForMovingDishes()
+		{
+			EnterToGo();
+			EndlessScene scene = UnityEngine.Object.FindObjectOfType<EndlessScene>();
+			foreach (GameObject set in scene.stagePrf)
+			{
+				set.GetComponent<StageData>().tableType = StageData.TableType.Rich;
+				set.GetComponent<StageData>().mPullSpeedPercent = 0.55f;
+			}
+			Pull();
+			Run("wait 2.2");
+			NewTable(1);
+			Assert.Equal(0.55f, typeof(EndlessScene).GetField("mClearPullSpeed", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scene));
+
+			// A dish still moving: the check waits 1.5 s, then 3 s more before it clears anyway, whatever the table
+			// before left running.
+			StageData current = null;
+			foreach (Transform t in GameObject.Find("StageAnchor").transform) current = t.GetComponent<StageData>();
+			current.GetComponentInChildren<TableObj>().rigidbody.velocity = Vector3.right;
+			Pull();
+			Run("wait 3.5");
+			Assert.Equal(2, Sets().Count);
+			Run("wait 2.5");
+			NewTable(2);
 		}
 
 		[Fact]

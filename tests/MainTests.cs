@@ -174,7 +174,9 @@ namespace Tests
 			EnterStage(1);
 			Run("press MainScene ScreenShotButtonDown", "wait 2");
 			Assert.Contains("SharePanel/YesButton", Look());
-			Assert.NotNull(Find<MeshRenderer>("ScreenShotThumbnail"));
+			Texture first = Find<MeshRenderer>("ScreenShotThumbnail").material.mainTexture;
+			Assert.NotNull(first);
+			Assert.True(ScreenShotManager.Instance.IsCompleteScreeShot());
 			Assert.True(SePlayed("Camera"));
 			string file = Path.Combine(Data, "external", "DCIM", "Camera", "table_cloth_img.jpg");
 			byte[] bytes = File.ReadAllBytes(file);
@@ -189,6 +191,8 @@ namespace Tests
 			Assert.False(Pauser.isPause);
 			Run("press MainScene Pause", "press MainScene ScreenShotButtonDown", "wait 2");
 			Assert.DoesNotContain("PausePanel", Look());
+			// The second shot frees the first one's texture.
+			Assert.True(first == null);
 			Run("press MainScene NoButtonDown");
 			Assert.Contains("PausePanel/ResumeButton", Look());
 			Assert.True(Pauser.isPause);

@@ -1,6 +1,7 @@
 // The parts that no scene of the four joins (JOBS.md O1-O11): each test builds their objects as a scene would, or
 // calls the persistent managers as a game script would, and runs the frame loop.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -29,7 +30,12 @@ namespace Tests
 			File.WriteAllText(Path.Combine(dir, "Dish.csv"), "Id,Name,Mass\r\n1,Plate,1.5\r\n\r\n2,Cup\r\n");
 			MasterTableBase<Dish> table = new MasterTableBase<Dish>();
 
-			string printed = Printed(() => table.Load("Master/Dish"));
+			// On a device whose locale writes decimals with a comma, as the German one does.
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			string printed;
+			try { printed = Printed(() => table.Load("Master/Dish")); }
+			finally { CultureInfo.CurrentCulture = culture; }
 
 			Dish dish = Assert.Single(table.All);
 			Assert.Equal(1, dish.Id);
@@ -159,24 +165,36 @@ namespace Tests
 			Assert.Equal(0, clicks);
 			Run("touch 340 550", "wait 0.1", "release");
 			Assert.Equal(1, clicks);
+			// A quick tap elsewhere, and a press begun off the button and dragged onto it, are no clicks.
+			Run("touch 100 100", "release", "touch 100 100", "drag 240 450 0.2", "release");
+			Assert.Equal(1, clicks);
 		}
 
 		[Fact]
 		public void O6_DragObject_MovesByTheDelta()
 		{
-			GameObject go = null;
-			uTools.uDragObject drag = null;
+			GameObject go = null, handle = null;
+			uTools.uDragObject drag = null, handleDrag = null;
 			Engine.Build(() =>
 			{
 				go = B.Obj("Window", null, 10, 20);
 				B.Add<RectTransform>(go);
 				drag = B.Add<uTools.uDragObject>(go);
+				// A handle that drags its window.
+				handle = B.Obj("Handle", go, 0, 50);
+				B.Add<RectTransform>(handle);
+				handleDrag = B.Add<uTools.uDragObject>(handle);
+				handleDrag.target = go.GetComponent<RectTransform>();
 			});
 			Engine.Step();
 
 			drag.OnDrag(new PointerEventData(null) { delta = new Vector2(30, -12) });
 			Run("wait 0.1");
 			Assert.Equal(new Vector3(40, 8, 0), go.transform.localPosition);
+			handleDrag.OnDrag(new PointerEventData(null) { delta = new Vector2(5, 5) });
+			Run("wait 0.1");
+			Assert.Equal(new Vector3(45, 13, 0), go.transform.localPosition);
+			Assert.Equal(new Vector3(0, 50, 0), handle.transform.localPosition);
 		}
 
 		[Fact]

@@ -95,6 +95,19 @@ namespace Tests
 		public void S3_VideoGivesTwoHundredPointsOnceThenNoVideoDialog()
 		{
 			Enter();
+			// A video closed early (AppLovin) or reported failed (AdColony) gives nothing and starts no wait.
+			try
+			{
+				AppLovin.Finish = AdColony.Finish = false;
+				Assert.Contains("[Ad] AppLovin rewarded video", Run("press StageSelectScene PointGetButton", "wait 1"));
+				AppLovin.Ready = false;
+				Assert.Contains("[Ad] AdColony video", Run("press StageSelectScene PointGetButton", "wait 1"));
+				Assert.Equal(0, Points);
+			}
+			finally
+			{
+				AppLovin.Finish = AdColony.Finish = AppLovin.Ready = true;
+			}
 			string printed = Run("press StageSelectScene PointGetButton", "wait 1");
 			Assert.Contains("[Ad] AppLovin rewarded video", printed);
 			Assert.Equal(200, Points);
@@ -136,6 +149,28 @@ namespace Tests
 			Run("press StageSelectScene LeftButtonDownStage", "wait 1");
 			Assert.Contains("Page3/Stage31", Look());
 			Assert.Equal(2, PlayerPrefs.GetInt(Define.SAVE_SELECT_STAGE, -1));
+		}
+
+		[Fact]
+		public void S4_AnchorNumberMovesCountFromTheScrollStart()
+		{
+			ScrollManager scroll = null;
+			GameObject row = null;
+			Engine.Build(() =>
+			{
+				row = Host.Build.Obj("Row", null, 50, 0);
+				scroll = Host.Build.Add<ScrollManager>(Host.Build.Obj("Scroll"));
+				scroll.mScrollObj = row;
+				scroll.AUTO_SCROLL_SPEED = 10f;
+				scroll.mAutoScrollAnchor = new Vector3[] { Vector3.zero, new Vector3(600, 0, 0) };
+			});
+			Engine.Step();
+
+			scroll.Move(1);
+			Assert.Equal(new Vector3(650, 0, 0), row.transform.localPosition);
+			scroll.ForcingMove(0);
+			Run("wait 2");
+			Assert.Equal(new Vector3(50, 0, 0), row.transform.localPosition);
 		}
 
 		[Fact]

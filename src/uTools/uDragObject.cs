@@ -34,7 +34,7 @@ namespace uTools {
 			Vector3 vec = beforeVec + new Vector3(eventData.delta.x, eventData.delta.y, 0);
 			// Each drag event starts a 0.02 s tween by the raw screen-pixel delta, keeping z
 			// unchanged.
-			uTweenPosition.Begin(this.gameObject, beforeVec, vec, 0.02f, 0f );
+			uTweenPosition.Begin(cacheTarget.gameObject, beforeVec, vec, 0.02f, 0f );
 		}
 	}
 
