@@ -43,6 +43,14 @@ namespace Tests
 			return sets;
 		}
 
+		// The stage set of the current table, the newest under StageAnchor.
+		private static StageData Current()
+		{
+			StageData stage = null;
+			foreach (Transform t in GameObject.Find("StageAnchor").transform) stage = t.GetComponent<StageData>();
+			return stage;
+		}
+
 		// The camera, the hands and a new cloth stand at table n (10 units apart), with another stage set than before;
 		// the cloth is its table type's (the rich table's is 7 wide, the others 6).
 		private static void NewTable(int n)
@@ -53,9 +61,7 @@ namespace Tests
 			Assert.Equal(x + 1.8f, hand.x, 2);
 			Assert.Equal(8.55f, hand.z, 2);
 			Vector3 back = UnityEngine.Object.FindObjectOfType<InteractiveCloth>().vertices[0];
-			StageData stage = null;
-			foreach (Transform t in GameObject.Find("StageAnchor").transform) stage = t.GetComponent<StageData>();
-			Assert.Equal(x - (stage.tableType == StageData.TableType.Rich ? 3.5f : 3f), back.x, 2);
+			Assert.Equal(x - (Current().tableType == StageData.TableType.Rich ? 3.5f : 3f), back.x, 2);
 			Assert.Equal(15.55f, back.z, 2);
 			List<string> sets = Sets();
 			Assert.Equal(n + 1, sets.Count);
@@ -131,9 +137,7 @@ namespace Tests
 
 			// A dish still moving: the check waits 1.5 s, then 3 s more before it clears anyway, whatever the table
 			// before left running.
-			StageData current = null;
-			foreach (Transform t in GameObject.Find("StageAnchor").transform) current = t.GetComponent<StageData>();
-			current.GetComponentInChildren<TableObj>().rigidbody.velocity = Vector3.right;
+			Current().GetComponentInChildren<TableObj>().rigidbody.velocity = Vector3.right;
 			Pull();
 			Run("wait 3.5");
 			Assert.Equal(2, Sets().Count);
