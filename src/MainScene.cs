@@ -1088,7 +1088,7 @@ public class MainScene : MonoBehaviour
     void YesButtonDown()
     {
         SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("table_button_01");
-        ScreenShotManager.Instance.ShareScreeShot();
+        ScreenShotManager.Instance.ShareScreenShot();
     }
 
     void SceneChange()

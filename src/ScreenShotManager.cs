@@ -114,7 +114,7 @@ public class ScreenShotManager : MonoBehaviour
 		mTexturePath = Path.Combine(mSaveDirPath,GetNextName(ImageFormat));
 		// Passing an existing texture sets its size, and so the size of the region read from the
 		// screen.
-		mScreenShotTextrue = tex;
+		mScreenShotTexture = tex;
 		StartCoroutine (CaptureScreen_GetTexture (mTexturePath, Directory.Exists (mSaveDirPath), ImageFormat));
 		return mTexturePath;
 	}
@@ -191,26 +191,26 @@ public class ScreenShotManager : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 
 		//画面サイズを取得
-		if (mScreenShotTextrue == null) {
-			mScreenShotTextrue = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+		if (mScreenShotTexture == null) {
+			mScreenShotTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		}
 
 		// The read rectangle is anchored to the top-right corner of the screen. With a 1080x1920
 		// screen and a 540x960 texture it reads from (540,960), so a smaller texture captures only
 		// part of the screen.
-		mScreenShotTextrue.ReadPixels(new Rect(Screen.width-mScreenShotTextrue.width,Screen.height-mScreenShotTextrue.height,mScreenShotTextrue.width,mScreenShotTextrue.height), 0, 0);
-		mScreenShotTextrue.Apply();
+		mScreenShotTexture.ReadPixels(new Rect(Screen.width-mScreenShotTexture.width,Screen.height-mScreenShotTexture.height,mScreenShotTexture.width,mScreenShotTexture.height), 0, 0);
+		mScreenShotTexture.Apply();
 
 		if (_save) {
 
 			byte[] bytes;
 			if(_imageFormat == "JPEG")
 			{
-				bytes = mScreenShotTextrue.EncodeToJPG();
+				bytes = mScreenShotTexture.EncodeToJPG();
 			}
 			else
 			{
-				bytes = mScreenShotTextrue.EncodeToPNG();
+				bytes = mScreenShotTexture.EncodeToPNG();
 			}
 
 			//パスに画像を保存
@@ -311,21 +311,21 @@ public class ScreenShotManager : MonoBehaviour
 	public void ShowScreenShot(bool _flg,int _width = -1 , int _height = -1)
 	{
 		//スクショ完了フラグを初期化
-		mCompleteScreeShot = false;
+		mCompleteScreenShot = false;
 
 		//スクショ用テクスチャのサイズを更新
 		// The texture of the last call is freed first, since Texture2D memory is not reclaimed by
 		// garbage collection alone.
-		Destroy(mScreenShotTextrue);
+		Destroy(mScreenShotTexture);
 		if (_width > 0 ||
 		    _height > 0) {
 			// A size of zero or less on one axis falls back to the screen size on that axis, so a
 			// width of 300 and a height of -1 gives a 300 x Screen.height texture.
-			mScreenShotTextrue = new Texture2D( 
+			mScreenShotTexture = new Texture2D( 
 			                                         _width <= 0 ?Screen.width  : _width , 
 			                                         _height  <= 0 ? Screen.height : _height, TextureFormat.RGB24, false);
 		} else {
-			mScreenShotTextrue = new Texture2D( 
+			mScreenShotTexture = new Texture2D( 
 			                                         Screen.width , 
 			                                         Screen.height, TextureFormat.RGB24, false);
 		}
@@ -339,29 +339,29 @@ public class ScreenShotManager : MonoBehaviour
 			yield return new WaitForEndOfFrame ();
 			// The texture made above is passed in so the capture fills that texture instead of
 			// allocating another one.
-			ScreenShot(ref mScreenShotTextrue, "JPG");
+			ScreenShot(ref mScreenShotTexture, "JPG");
 			// This waits another frame so the capture coroutine, which itself waits for the end of
 			// a frame, has filled the texture before it is shown.
 			yield return new WaitForEndOfFrame ();
 
-			if(mScreenShotTextrue == null)
+			if(mScreenShotTexture == null)
 			{
-				Debug.Log("mScreenShotTextrue == null");
+				Debug.Log("mScreenShotTexture == null");
 			}
 			else
 			{
-				mScreenShotObject.renderer.material.mainTexture = mScreenShotTextrue;
+				mScreenShotObject.renderer.material.mainTexture = mScreenShotTexture;
 				// The height is fixed at IMAGE_HEIGHT*0.1 and the width follows the aspect ratio:
 				// with 480 and a 1080x1920 capture, the scale is 27 by 48.
-				mScreenShotObject.transform.localScale = new Vector3(IMAGE_HEIGHT*0.1f*(mScreenShotTextrue.width/(float)mScreenShotTextrue.height),1f,IMAGE_HEIGHT*0.1f);
+				mScreenShotObject.transform.localScale = new Vector3(IMAGE_HEIGHT*0.1f*(mScreenShotTexture.width/(float)mScreenShotTexture.height),1f,IMAGE_HEIGHT*0.1f);
 			}
 		}
 		// When _flg is false the thumbnail is only hidden, and no capture is taken.
 		mScreenShotObject.SetActive (_flg);
-		mCompleteScreeShot = true;
+		mCompleteScreenShot = true;
 	}
 
-	public void ShareScreeShot()
+	public void ShareScreenShot()
 	{
 		if (! Define.IsEnglishLanguage ()) {
 			SocialConnector.Share ("俺に引けないテーブルクロスはない" + Environment.NewLine + "なぜ引くかって？そこにテーブルクロスがあるから。"
@@ -374,7 +374,7 @@ public class ScreenShotManager : MonoBehaviour
 	}
 
 
-	public void ShareScreeShot(string _text,string _url)
+	public void ShareScreenShot(string _text,string _url)
 	{
 		// This shares whatever file was captured last; mTexturePath may still be unset if nothing
 		// has been captured yet.
@@ -420,9 +420,9 @@ public class ScreenShotManager : MonoBehaviour
 		StateBaseClass.SetPauseFlg (StateBaseClass.PAUSE_LEVEL.NONE);
 	}
 
-	public bool IsCompleteScreeShot()
+	public bool IsCompleteScreenShot()
 	{
-		return mCompleteScreeShot;
+		return mCompleteScreenShot;
 	}
 
 	private void DebugInit()
@@ -449,9 +449,9 @@ public class ScreenShotManager : MonoBehaviour
 
 		if(mShowScreenShot)
 		{
-			GUILayout.Space(Screen.height * SAPCE_SIZE*10);
+			GUILayout.Space(Screen.height * SPACE_SIZE*10);
 		}else{
-			GUILayout.Space(Screen.height * SAPCE_SIZE*35);
+			GUILayout.Space(Screen.height * SPACE_SIZE*35);
 		}
 
 		GUILayout.BeginHorizontal("Area");
@@ -467,14 +467,14 @@ public class ScreenShotManager : MonoBehaviour
 				ShowScreenShot(false);
 				mShowScreenShot = false;
 			}
-			GUILayout.Space(Screen.height * SAPCE_SIZE);
+			GUILayout.Space(Screen.height * SPACE_SIZE);
 			if(GUILayout.Button("<size=" + mFontSize + "><b>シェアする</b></size>", 
 			                    GUILayout.Width(Screen.width * BUTTON_SIZE_W),
 			                    GUILayout.Height(Screen.height * BUTTON_SIZE_Y)))
 			{
-				ShareScreeShot();
+				ShareScreenShot();
 			}
-			GUILayout.Space(Screen.height * SAPCE_SIZE);
+			GUILayout.Space(Screen.height * SPACE_SIZE);
 		}else{
 			if(GUILayout.Button("<size=" + mFontSize + "><b>スクショ撮影</b></size>", 
 				GUILayout.Width(Screen.width * BUTTON_SIZE_W),
@@ -483,7 +483,7 @@ public class ScreenShotManager : MonoBehaviour
 				mShowScreenShot = true;
 				ShowScreenShot(true);
 			}
-			GUILayout.Space(Screen.height * SAPCE_SIZE);
+			GUILayout.Space(Screen.height * SPACE_SIZE);
 		}
 		
 		GUILayout.EndVertical();
@@ -533,7 +533,7 @@ public class ScreenShotManager : MonoBehaviour
 	private bool mShowScreenShot = false;
 	private float BUTTON_SIZE_W = 0.5f;
 	private float BUTTON_SIZE_Y = 0.05f;
-	private float SAPCE_SIZE = 0.01f;
+	private float SPACE_SIZE = 0.01f;
 	private float BUTTON_MARGIN = 0.1f;
 	private float FONT_SIZE = 0.05f;
 
@@ -544,6 +544,6 @@ public class ScreenShotManager : MonoBehaviour
 	private string mTimeStamp = string.Empty;
 	private int mSaveCount;
 
-	private Texture2D mScreenShotTextrue;
-	private bool mCompleteScreeShot = true;//スクショ完了フラグ
+	private Texture2D mScreenShotTexture;
+	private bool mCompleteScreenShot = true;//スクショ完了フラグ
 }

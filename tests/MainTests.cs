@@ -176,7 +176,7 @@ namespace Tests
 			Assert.Contains("SharePanel/YesButton", Look());
 			Texture first = Find<MeshRenderer>("ScreenShotThumbnail").material.mainTexture;
 			Assert.NotNull(first);
-			Assert.True(ScreenShotManager.Instance.IsCompleteScreeShot());
+			Assert.True(ScreenShotManager.Instance.IsCompleteScreenShot());
 			Assert.True(SePlayed("Camera"));
 			string file = Path.Combine(Data, "external", "DCIM", "Camera", "table_cloth_img.jpg");
 			byte[] bytes = File.ReadAllBytes(file);
