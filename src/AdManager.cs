@@ -65,7 +65,7 @@ public class AdManager : MonoBehaviour {
 	public bool 								UNITY_ADS_TEST		= false;
 
 	//unity動画が使用可能かどうか
-	private bool mUnityAdsRedyFlg = false;
+	private bool mUnityAdsReadyFlg = false;
 	
 	//BEADのID
 	public string BEAD_ID;
@@ -115,10 +115,10 @@ public class AdManager : MonoBehaviour {
 	private static float mGameScreenHeight;
 
 	//tapjoy
-	private bool mTaojoyConnectSuccess = false;										//接続済みかどうか
+	private bool mTapjoyConnectSuccess = false;										//接続済みかどうか
 	public delegate void TapjoyCallMethod(int _point);
 	private TapjoyCallMethod mTapjoyCallMethod;
-	private bool mTaojoyRewardPointRequestWait = false;									//ポイント処理待機状態かどうか
+	private bool mTapjoyRewardPointRequestWait = false;									//ポイント処理待機状態かどうか
 
 	private static AdManager instance = null;
 	public static AdManager Instance {
@@ -627,7 +627,7 @@ public class AdManager : MonoBehaviour {
 		}
 	}
 
-	public void AdmobBannerDestrouy(AdManager.BANNER_POS _pos) {
+	public void AdmobBannerDestroy(AdManager.BANNER_POS _pos) {
 		switch(_pos) {
 		case BANNER_POS.TOP:
 			{
@@ -848,14 +848,14 @@ public class AdManager : MonoBehaviour {
 
 	//TapjoyOfferWallの表示
 	public void ShowTapjoyOfferWall() {
-		if(!mTaojoyConnectSuccess) { return; }
+		if(!mTapjoyConnectSuccess) { return; }
 		TapjoyUnity.Tapjoy.ShowOffers();
 	}
 	
 	//Tapjoyのポイント獲得
 	public void GetRewardPoint(TapjoyCallMethod _method) {
-		if(!mTaojoyConnectSuccess) { return; }
-		if(!mTaojoyRewardPointRequestWait) {
+		if(!mTapjoyConnectSuccess) { return; }
+		if(!mTapjoyRewardPointRequestWait) {
 			// Only one callback is kept. It is cleared after one payout, and a zero balance leaves
 			// it pending for the next response.
 			mTapjoyCallMethod = _method;
@@ -868,7 +868,7 @@ public class AdManager : MonoBehaviour {
 	void HandleOnConnectSuccess()
 	{
 		Debug.Log("HandleOnConnectSuccess");
-		mTaojoyConnectSuccess = true;
+		mTapjoyConnectSuccess = true;
 	}
 	
 	// Called when the Tapjoy Connect call fails
@@ -881,12 +881,12 @@ public class AdManager : MonoBehaviour {
 	public void HandleGetCurrencyBalanceResponse(string currencyName, int balance)
 	{
 		Debug.Log("C#: HandleGetCurrencyBalanceResponse: currencyName: " + currencyName + ", balance: " + balance);
-		if(!mTaojoyConnectSuccess) { return; }
+		if(!mTapjoyConnectSuccess) { return; }
 		// The whole positive balance is handed to the game first, then spent on the server.
-		// mTaojoyRewardPointRequestWait blocks new balance requests until the spend succeeds. If
+		// mTapjoyRewardPointRequestWait blocks new balance requests until the spend succeeds. If
 		// the spend fails, the flag stays set and further GetRewardPoint calls do nothing.
 		if(balance > 0 && mTapjoyCallMethod != null) {
-			mTaojoyRewardPointRequestWait = true;
+			mTapjoyRewardPointRequestWait = true;
 			mTapjoyCallMethod(balance);
 			mTapjoyCallMethod = null;
 			TapjoyUnity.Tapjoy.SpendCurrency(balance);
@@ -903,7 +903,7 @@ public class AdManager : MonoBehaviour {
 	public void HandleSpendCurrencyResponse(string currencyName, int balance)
 	{
 		Debug.Log("C#: HandleSpendCurrencyResponse: currencyName: " + currencyName + ", balance: " + balance);
-		mTaojoyRewardPointRequestWait = false;
+		mTapjoyRewardPointRequestWait = false;
 	}
 	
 	// Called when spending Tapjoy Managed Currency fails

@@ -294,7 +294,7 @@ namespace Tests
 				{
 					ad.ShowBanner(AdManager.BANNER_POS.TOP, true);
 					ad.AdmobBannerRefresh(AdManager.BANNER_POS.TOP);
-					ad.AdmobBannerDestrouy(AdManager.BANNER_POS.TOP);
+					ad.AdmobBannerDestroy(AdManager.BANNER_POS.TOP);
 					ad.AdmobBannerRefresh(AdManager.BANNER_POS.TOP);
 					ad.AdmobCreateBannerCustomPos(AdManager.BANNER_POS.TOP, 100, 200);
 					ad.ShowInterstitial(0);
