@@ -21,7 +21,7 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager> {
 	// フェード色・アルファ(a)値を操作するための変数
 	private Color fadeColor;
 	private float fadeAlpha = 0.0f;
-	private bool FadeWaiteFlag = false;
+	private bool FadeWaitFlag = false;
 
 	[SerializeField]
 	private GameObject fadeBackCollider;
@@ -131,14 +131,14 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager> {
 		if((sceneName == "Endless" && Application.loadedLevelName == "Title")
 			|| (sceneName == "Main" && Application.loadedLevelName == "StageSelect")){
 			fadeAlpha = 0;
-			FadeWaiteFlag = true;
+			FadeWaitFlag = true;
 			AdManager.Instance.ShowNativeAd(0,true,false);
 			AdManager.Instance.NativeLoadStart(GameStart);
 			fadeBackCollider.SetActive(true);
 		}
 
 		//広告が表示されるまでウェイトをかける
-		while(FadeWaiteFlag)
+		while(FadeWaitFlag)
 		{
 			yield return 0;
 		}
@@ -169,7 +169,7 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager> {
 	{
 		// Covers the screen again so the scene swap happens behind full black.
 		fadeAlpha = 1;
-		FadeWaiteFlag = false;
+		FadeWaitFlag = false;
 		fadeBackCollider.SetActive(false);
 	}
 }

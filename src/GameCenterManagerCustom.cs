@@ -7,7 +7,7 @@ using System.IO;
 /// </summary>
 public class GameCenterManagerCustom : MonoBehaviour {
     //言語(0:日本語、1:その他)
-    private int mLanguege;
+    private int mLanguage;
 
     //使用するリーダーボードのID
     public string[] ANDROID_LEADERBOARD_ID;
@@ -131,11 +131,11 @@ public class GameCenterManagerCustom : MonoBehaviour {
         // sets 1.
         if (Application.systemLanguage.ToString() == "Japanese")
         {
-            mLanguege = 0;
+            mLanguage = 0;
         }
         else
         {
-            mLanguege = 1;
+            mLanguage = 1;
         }
     }
 
