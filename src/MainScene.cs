@@ -114,9 +114,8 @@ public class MainScene : MonoBehaviour
         mDefHandPos[1] = hand[1].transform.localPosition;
 
         // ステージの番号に応じてスプライトを変更する
-        tk2dSpriteCollectionData colData;
         // Hand numbers below 10 use the first sprite collection, and 10 and up use the second.
-        colData = (SingletonMonoBehaviour<GameManager>.Instance.selectHandNo < 10)
+        tk2dSpriteCollectionData colData = (SingletonMonoBehaviour<GameManager>.Instance.selectHandNo < 10)
             ? spCollectionHand1
             : spCollectionHand2;
         handSprite[0].Collection = colData;
@@ -220,7 +219,6 @@ public class MainScene : MonoBehaviour
             Vector3 WorldPos = mTk2dCamera.ScreenToWorldPoint(pos);
             // z = 20 places the sprites on the same 2D camera depth as HandSprite uses.
             WorldPos.z = 20;
-            int x = (i == 0) ? 100 : -100;
             iTween.MoveTo(handSprite[i].transform.parent.gameObject, WorldPos, 2.0f);
         }
     }
@@ -331,18 +329,16 @@ public class MainScene : MonoBehaviour
         foreach (Touch touch in Input.touches)
         {
             // タッチ情報を保存(最大2つ)
-            int fingerId = 0;
-            fingerId = touch.fingerId;
+            int fingerId = touch.fingerId;
             if (fingerId >= 2)
             {
                 break;
             }
             mTouchInfo[fingerId] = touch;
 
-            int handNo = 0;
             // The hand is chosen by screen half, not by finger. A finger crossing the middle
             // starts driving the other hand.
-            handNo = (touch.position.x > Screen.width / 2f) ? (int)_handNo.Right : (int)_handNo.Left;
+            int handNo = (touch.position.x > Screen.width / 2f) ? (int)_handNo.Right : (int)_handNo.Left;
 
             // リセットボタン上の場合入力を受け付けない
             if (touch.position.y > Screen.height * 0.9f) {
@@ -935,15 +931,15 @@ public class MainScene : MonoBehaviour
 
         // The save key holds the stage number counted from 0, zero-padded to three digits.
         // unlockStageFlag is true only the first time this stage is cleared.
-        string tempFlag = Define.SAVE_STAGE_ISUNLOCK + SingletonMonoBehaviour<GameManager>.Instance.selectStageNo.ToString("000");
-        bool unlockStageFlag = (PlayerPrefs.GetInt(tempFlag, 0) == 0) ? true : false;
-        bool newRobFlag = false;
+        string unlockKey = Define.SAVE_STAGE_ISUNLOCK + SingletonMonoBehaviour<GameManager>.Instance.selectStageNo.ToString("000");
+        bool unlockStageFlag = (PlayerPrefs.GetInt(unlockKey, 0) == 0) ? true : false;
+        bool notMoveFlag = false;
         bool fastFlag = false;
-        PlayerPrefs.SetInt(tempFlag, 1);
-        PlayerPrefs.SetInt("SAVE_REVIEW_COUNT", PlayerPrefs.GetInt("SAVE_REVIEW_COUNT", 0) + 1);
+        PlayerPrefs.SetInt(unlockKey, 1);
+        PlayerPrefs.SetInt(Define.SAVE_REVIEW_COUNT, PlayerPrefs.GetInt(Define.SAVE_REVIEW_COUNT, 0) + 1);
 
         // り-ビュー
-        if(PlayerPrefs.GetInt("SAVE_REVIEW_COUNT") == 5 || PlayerPrefs.GetInt("SAVE_REVIEW_COUNT") % 10 == 0)
+        if(PlayerPrefs.GetInt(Define.SAVE_REVIEW_COUNT) == 5 || PlayerPrefs.GetInt(Define.SAVE_REVIEW_COUNT) % 10 == 0)
         {
             AdManager.Instance.ShowReviewDialog();
         }
@@ -951,7 +947,7 @@ public class MainScene : MonoBehaviour
         {
             if (t.isNotFirstPosMove())
             {
-                newRobFlag = true;
+                notMoveFlag = true;
                 break;
             }
         }
@@ -969,7 +965,7 @@ public class MainScene : MonoBehaviour
         // re-entering.
         isGameEnd = true;
         Pauser.Pause();
-        mGameClear.StartDirection(unlockStageFlag, newRobFlag, fastFlag);
+        mGameClear.StartDirection(unlockStageFlag, notMoveFlag, fastFlag);
         gameclearPanel.SetActive(true);
         AdManager.Instance.ShowInterstitial(1);
 
