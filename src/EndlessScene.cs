@@ -246,7 +246,6 @@ public class EndlessScene : MonoBehaviour {
 			Vector3 pos = Camera.main.WorldToScreenPoint(handObj[i].transform.position);
 			Vector3 WorldPos = mTk2dCamera.ScreenToWorldPoint(pos);
 			WorldPos.z = 20f;
-			int addX = (i == (int)_handNo.Right) ? 100 : -100;
 			iTween.MoveTo(handSprite[i].transform.parent.gameObject,WorldPos, 2f);
 		}
 	}
@@ -471,15 +470,15 @@ public class EndlessScene : MonoBehaviour {
 		}
 		//動かす量を調整する
 		Vector3 tmpMoveVec = new Vector3(pullSpeed.x, 0, pullSpeed.y);	//指の移動量
-		Vector3 tmpDeffPos = ClampHandPos(_handNo, tmpMoveVec);		//現在の指の位置　の範囲で移動させる
-		tmpMoveVec = MoveVec(_handNo, tmpDeffPos, tmpMoveVec);		//手の移動量をデフォルトに戻す際に使用する
+		Vector3 tmpClampHandPos = ClampHandPos(_handNo, tmpMoveVec);		//現在の指の位置　の範囲で移動させる
+		tmpMoveVec = MoveVec(_handNo, tmpClampHandPos, tmpMoveVec);		//手の移動量をデフォルトに戻す際に使用する
 		int anotherNum = 1- _handNo;
 
 		// A move that would leave the two hands more than 4.5 units apart is dropped for this
 		// frame, and no force is applied to the objects either.
-		if(Vector3.Distance(tmpDeffPos, handObj[anotherNum].transform.localPosition) > 4.5f){
+		if(Vector3.Distance(tmpClampHandPos, handObj[anotherNum].transform.localPosition) > 4.5f){
 		}else{
-			handObj[_handNo].transform.localPosition = tmpDeffPos;
+			handObj[_handNo].transform.localPosition = tmpClampHandPos;
 			Attenuation(tmpMoveVec,isHandActive[_handNo]);
 		}
 	}
@@ -631,24 +630,24 @@ public class EndlessScene : MonoBehaviour {
 		_moveVec.z *= PULL_SPEED_Z;
 		// The clamp side is chosen from the sign of the hand's current x, so a hand must never
 		// cross x = 0 or its range flips to the other side.
-		int JudgNum =  (handObj[_handNo].transform.localPosition.x > 0)? 1 : -1;
-		Vector3 tmpDeffPos = handObj[_handNo].transform.localPosition + _moveVec * Time.deltaTime;	//タッチ量を合わせる
+		int sign =  (handObj[_handNo].transform.localPosition.x > 0)? 1 : -1;
+		Vector3 tmpClampHandPos = handObj[_handNo].transform.localPosition + _moveVec * Time.deltaTime;	//タッチ量を合わせる
 		// For hand 0 the range is [MIN_X, MAX_X] on its side; for hand 1 the min and max are
 		// swapped, which only gives a valid range because the signs are negative on the left.
-		float useMax = (_handNo == 0)? MAX_X * JudgNum : MIN_X * JudgNum;	//最初の手の位置どおりにする
-		float useMin = (_handNo == 0)? MIN_X * JudgNum : MAX_X * JudgNum;
-		tmpDeffPos.x = Mathf.Clamp(tmpDeffPos.x, useMin, useMax);
+		float useMax = (_handNo == 0)? MAX_X * sign : MIN_X * sign;	//最初の手の位置どおりにする
+		float useMin = (_handNo == 0)? MIN_X * sign : MAX_X * sign;
+		tmpClampHandPos.x = Mathf.Clamp(tmpClampHandPos.x, useMin, useMax);
 		// A hand may not move more than 0.5 units toward +z past its start, but any distance
 		// toward -z.
-		tmpDeffPos.z = Mathf.Clamp(tmpDeffPos.z, float.NegativeInfinity, mDefHandPos[_handNo].z + 0.5f);
-		return tmpDeffPos;
+		tmpClampHandPos.z = Mathf.Clamp(tmpClampHandPos.z, float.NegativeInfinity, mDefHandPos[_handNo].z + 0.5f);
+		return tmpClampHandPos;
 	}
 	
 	//デフォルトの場所へ戻すための移動
 	private Vector3 MoveVec(int _handNo,Vector3 _diffPos,Vector3 _vec){
-		int JudgNum =  (handObj[_handNo].transform.localPosition.x > 0)? 1 : -1;
-		float useMax = (_handNo == 0)? MAX_X * JudgNum : MIN_X * JudgNum;
-		float useMin = (_handNo == 0)? MIN_X * JudgNum : MAX_X * JudgNum;
+		int sign =  (handObj[_handNo].transform.localPosition.x > 0)? 1 : -1;
+		float useMax = (_handNo == 0)? MAX_X * sign : MIN_X * sign;
+		float useMin = (_handNo == 0)? MIN_X * sign : MAX_X * sign;
 		Vector3 tmpMoveVec = _vec;
 		// Exact float comparison is valid here because the position was produced by Mathf.Clamp
 		// with these same bounds in ClampHandPos.
@@ -949,7 +948,7 @@ public class EndlessScene : MonoBehaviour {
 		// mFirstTouchTime is set only once at "Go", so this measures the time since the run began,
 		// not since this table.
 		float timeProcessing = Time.time - mFirstTouchTime;
-		if(timeProcessing < 5.0f){
+		if(timeProcessing < LIMIT_TIME){
 			isTimeClear = true;
 		}
 		// isGameEnd must be set before CreateTable, which clears it again for the new table.
