@@ -224,7 +224,7 @@ public class StageSelectScene : SingletonMonoBehaviour<StageSelectScene> {
 	{
 		SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("table_button_01", 0f);
 		// Wraps from the last hand to the first; with MAX_HAND 16, hand 15 goes to 0.
-		if(mScrollManagerHand.GetNowAnchorNo() == (int)Define.MAX_HAND - 1) 
+		if(mScrollManagerHand.GetNowAnchorNo() == Define.MAX_HAND - 1) 
 		{
 			mScrollManagerHand.ForcingMove(0);
 		}
@@ -241,7 +241,7 @@ public class StageSelectScene : SingletonMonoBehaviour<StageSelectScene> {
 		// Wraps from the first hand to the last, 0 to 15.
 		if(mScrollManagerHand.GetNowAnchorNo() == 0) 
 		{
-			mScrollManagerHand.ForcingMove((int)Define.MAX_HAND - 1);
+			mScrollManagerHand.ForcingMove(Define.MAX_HAND - 1);
 		}
 		else
 		{
