@@ -89,7 +89,7 @@ public class GameClear : MonoBehaviour {
 		//カウント
 		int cnt = 0;
 		// Slot i holds the anchor index for present i; four slots for at most three presents.
-		int[] presentAnchoNo = new int[4];
+		int[] presentAnchorNo = new int[4];
 		// 表示するプレゼントオブジェクトを格納するリスト
 		System.Collections.Generic.List<GameObject> presentTweenObj = new System.Collections.Generic.List<GameObject>();
 		// 一番スタートクリア時贈与される
@@ -116,8 +116,8 @@ public class GameClear : MonoBehaviour {
 			for(int i = 0; i < presentTweenObj.Count; i++){
 				//ツイーン処理をし、プレゼントオブジェクトの配置場所
 				iTween.MoveTo( presentTweenObj[i]
-				     			, iTween.Hash(	"x", mTweenAnchorPos[presentAnchoNo[i]].transform.position.x
-				             					, "y", mTweenAnchorPos[presentAnchoNo[i]].transform.position.y
+				     			, iTween.Hash(	"x", mTweenAnchorPos[presentAnchorNo[i]].transform.position.x
+				             					, "y", mTweenAnchorPos[presentAnchorNo[i]].transform.position.y
 				         						, "time", 0.8f
 				         						, "looptype", iTween.LoopType.none
 				         						, "easetype", iTween.EaseType.easeOutQuart));
@@ -129,7 +129,7 @@ public class GameClear : MonoBehaviour {
 			for(int i = 0; i < cnt; i++){
 				// With three presents the last step reaches anchor index 3, so mTweenAnchorPos
 				// needs four entries.
-				presentAnchoNo[i]++;
+				presentAnchorNo[i]++;
 			}
 		}
 	}
@@ -152,17 +152,17 @@ public class GameClear : MonoBehaviour {
 				Debug.Log("Anchor_No" + anchorNo + "  StageNo " + GameManager.Instance.selectStageNo.ToString());
 				if(anchorNo + 2 == GameManager.Instance.selectStageNo ){
 					Debug.Log ("判定");
-					int num = 0;
+					int count = 0;
 					// Counts unlock flags for the four stages from anchorNo to anchorNo + 3, so
 					// isUnlockStage needs anchorNo + 4 entries.
 					for(int j = anchorNo; j <= anchorNo + 3; j++){
 						if(GameManager.Instance.isUnlockStage[j] == true){
-							num++;
+							count++;
 						}
 					}
 					// The next-stage button, index 1, shows on a group's last stage only when two
 					// or more of these are unlocked.
-					if(num >= 2){
+					if(count >= 2){
 						isLastStage = true;
 					}else{
 						isLastStage = false;
