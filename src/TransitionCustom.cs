@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public class TransitionCustom : MonoBehaviour
 {
 
-    private Selectable s;
+    private Selectable m_Selectable;
 
 	[Serializable]
 	public enum SelectionState : int
