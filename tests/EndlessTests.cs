@@ -1,4 +1,4 @@
-// The Endless scene (JOBS.md E1–E4): the first-entry help, clean pulls onto new tables, the result, pause and its buttons.
+// The Endless scene: the first-entry help, clean pulls onto new tables, the result, pause and its buttons.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -69,7 +69,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void E1_FirstEntryWaitsBehindHelp_LaterEntryStartsAtOnce()
+		public void FirstEntryWaitsBehindHelp_LaterEntryStartsAtOnce()
 		{
 			Enter();
 			Run("wait 5");
@@ -96,7 +96,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void E2_CleanPullsMoveToNewTables_AddTimeUpTo30()
+		public void CleanPullsMoveToNewTables_AddTimeUpTo30()
 		{
 			EnterToGo();
 			// A pull at Go clears with about 28.9 s left; the 1.5 s bonus stops at 30.
@@ -121,7 +121,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void E2_NewTableTakesItsStagesClothAndPullSpeed_AndWaitsAfreshForMovingDishes()
+		public void NewTableTakesItsStagesClothAndPullSpeed_AndWaitsAfreshForMovingDishes()
 		{
 			EnterToGo();
 			EndlessScene scene = UnityEngine.Object.FindObjectOfType<EndlessScene>();
@@ -146,7 +146,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void E3_TimeUp_ShowsResult_SavesHighScore_AddsPoints()
+		public void TimeUp_ShowsResult_SavesHighScore_AddsPoints()
 		{
 			PlayerPrefs.SetInt(Define.SAVE_POINT, 1000);
 			EnterToGo();
@@ -184,7 +184,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void E3_FailedPullEnds_Japanese_InterstitialAfterSeven()
+		public void FailedPullEnds_Japanese_InterstitialAfterSeven()
 		{
 			Language("ja_JP.UTF-8");
 			EnterToGo();
@@ -204,7 +204,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void E4_PauseResumeScreenShotDebugRetryMenu()
+		public void PauseResumeScreenShotDebugRetryMenu()
 		{
 			EnterToGo();
 			Run("wait 1", "key Escape");

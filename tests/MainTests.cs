@@ -1,4 +1,4 @@
-// The Main scene's jobs (M1-M7): the countdown, a clean pull and its clear, game over, pause, the screenshot, the
+// The Main scene's jobs: the countdown, a clean pull and its clear, game over, pause, the screenshot, the
 // review dialog and the debug keys, played through the host as a player would.
 using System.IO;
 using System.Linq;
@@ -37,7 +37,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void M1_CountdownIgnoresTouches_TutorialHandOnStage1()
+		public void CountdownIgnoresTouches_TutorialHandOnStage1()
 		{
 			EnterStage(1, "0.5");
 			Assert.Contains("MainAnchor/Count: sprite Count3", Look());
@@ -59,7 +59,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void M2_CleanPullClears_FirstClearPointsOnlyOnce()
+		public void CleanPullClears_FirstClearPointsOnlyOnce()
 		{
 			EnterStage(1);
 			string printed = Pull();
@@ -84,7 +84,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void M2_NextButtonFollowsGroupRule_NextButtonDownLoadsNextStage()
+		public void NextButtonFollowsGroupRule_NextButtonDownLoadsNextStage()
 		{
 			// Stage 3 ends a group: its Next shows only once two stages of the group are cleared.
 			EnterStage(3);
@@ -104,7 +104,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void M2_M4_LastStageHidesNext_AndNextGoesToStageSelect()
+		public void LastStageHidesNext_AndNextGoesToStageSelect()
 		{
 			// Two stages of the group before 45 cleared, and 43 of its own group, as the save file holds them: the
 			// group rule alone would show Next on clearing 45.
@@ -123,7 +123,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void M3_EarlyReleaseIsGameOver()
+		public void EarlyReleaseIsGameOver()
 		{
 			EnterStage(1);
 			string printed = Pull("drag 0 -40 0 -40 0.2");
@@ -139,7 +139,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void M4_PauseResumeRetryMenuTitle_PauseStopsTablePieces()
+		public void PauseResumeRetryMenuTitle_PauseStopsTablePieces()
 		{
 			EnterStage(1);
 			Run("press MainScene Pause");
@@ -169,7 +169,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void M5_ScreenShotSavesJpegAndShares()
+		public void ScreenShotSavesJpegAndShares()
 		{
 			EnterStage(1);
 			Run("press MainScene ScreenShotButtonDown", "wait 2");
@@ -199,7 +199,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void M6_ReviewDialogOnFifthAndTenthClear()
+		public void ReviewDialogOnFifthAndTenthClear()
 		{
 			EnterStage(1);
 			// Four clears behind, as the save file would hold.
@@ -220,7 +220,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void M7_SpaceKeyClears_DebugNextStage()
+		public void SpaceKeyClears_DebugNextStage()
 		{
 			EnterStage(1);
 			Run("key Space", "wait 3");

@@ -1,4 +1,4 @@
-// The parts that no scene of the four joins (JOBS.md O1-O11): each test builds their objects as a scene would, or
+// The parts that no scene of the four joins: each test builds their objects as a scene would, or
 // calls the persistent managers as a game script would, and runs the frame loop.
 using System;
 using System.Globalization;
@@ -23,7 +23,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O1_MasterTable_LoadsGoodRowsAndSkipsBadOnes()
+		public void MasterTable_LoadsGoodRowsAndSkipsBadOnes()
 		{
 			string dir = Path.Combine(Data, "Resources", "Master");
 			Directory.CreateDirectory(dir);
@@ -45,7 +45,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O2_Localize_ShowsDeviceLanguageOnStartAndEnable_AndLocalizeFlips()
+		public void Localize_ShowsDeviceLanguageOnStartAndEnable_AndLocalizeFlips()
 		{
 			try
 			{
@@ -84,7 +84,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O3_TransitionControl_GivesEachTransitionThePointerState()
+		public void TransitionControl_GivesEachTransitionThePointerState()
 		{
 			Button button = null;
 			TransitionControl control = null;
@@ -133,7 +133,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O4_DialogWindow_OpensWithTweensAndCloses()
+		public void DialogWindow_OpensWithTweensAndCloses()
 		{
 			AdManager.Instance.ShowDialog();
 			Engine.Step();
@@ -149,7 +149,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O5_SpriteButton_PressAndReleaseOverItInvokesEndAction()
+		public void SpriteButton_PressAndReleaseOverItInvokesEndAction()
 		{
 			int clicks = 0;
 			Engine.Build(() =>
@@ -171,7 +171,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O6_DragObject_MovesByTheDelta()
+		public void DragObject_MovesByTheDelta()
 		{
 			GameObject go = null, handle = null;
 			uTools.uDragObject drag = null, handleDrag = null;
@@ -198,7 +198,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O7_FpsEachSecond_LongAdTitleScrollsAndWraps_ShortOneStays()
+		public void FpsEachSecond_LongAdTitleScrollsAndWraps_ShortOneStays()
 		{
 			TextMesh fps = null;
 			Text longTitle = null, shortTitle = null;
@@ -222,7 +222,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O8_BillingManager_KeepsShopPoint()
+		public void BillingManager_KeepsShopPoint()
 		{
 			BillingManager.instance.ShopPoint = 300;
 			string printed = Printed(() =>
@@ -238,7 +238,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O9_GameCenter_ReportsThroughThePlugin_AndWritesAchievementIds()
+		public void GameCenter_ReportsThroughThePlugin_AndWritesAchievementIds()
 		{
 			GameCenterManagerCustom gc = GameCenterManagerCustom.instance;
 			string printed = Printed(() =>
@@ -266,7 +266,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O10_AdManagerCalls_ReachTheAdNetworks()
+		public void AdManagerCalls_ReachTheAdNetworks()
 		{
 			int balance = TapjoyUnity.Tapjoy.Balance;
 			try
@@ -331,7 +331,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O11_TablePieces_ReactToTiltInAHostStage()
+		public void TablePieces_ReactToTiltInAHostStage()
 		{
 			// Stage 24 holds a wine glass, a candle, a fork, a vase and a figure plate, on the rich table.
 			SingletonMonoBehaviour<GameManager>.Instance.selectStageNo = 23;
@@ -364,7 +364,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O11_DishOnTheFloor_EndsTheStageInGameOver()
+		public void DishOnTheFloor_EndsTheStageInGameOver()
 		{
 			Run("wait 2", "press HelpPage HelpEnd", "press SceneTitle StartButtonDown", "wait 3", "press StageSelectScene SelectHand",
 				"press Stage01 StageSelect", "wait 6", "press NativeAd0 ClickStart", "wait 5");
@@ -380,7 +380,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void O11_ClothPauseStopsPhysics_BackCameraFillsScreen_ClearKeyPlaysDirection()
+		public void ClothPauseStopsPhysics_BackCameraFillsScreen_ClearKeyPlaysDirection()
 		{
 			tk2dCamera cam = null;
 			ClearDirection clear = null;

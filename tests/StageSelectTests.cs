@@ -1,4 +1,4 @@
-// Tests of the StageSelect scene's jobs (S1-S6 in JOBS.md), played through the host.
+// Tests of the StageSelect scene's jobs, played through the host.
 using System;
 using UnityEngine;
 using Xunit;
@@ -15,7 +15,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void S1_FirstEntryOpensHandPanelWithPointsAndBrowsesHandsWrapping()
+		public void FirstEntryOpensHandPanelWithPointsAndBrowsesHandsWrapping()
 		{
 			PlayerPrefs.SetInt(Define.SAVE_POINT, 350);
 			Enter();
@@ -39,7 +39,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void S2_SelectHandOpensStagesOrNoPointsOrReleasesAndSavesHand()
+		public void SelectHandOpensStagesOrNoPointsOrReleasesAndSavesHand()
 		{
 			Enter();
 			Run("press StageSelectScene RightButtonDownHand", "wait 1", "press StageSelectScene SelectHand");
@@ -79,7 +79,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void S2_ConfirmDialogIsJapaneseOnAJapaneseDevice()
+		public void ConfirmDialogIsJapaneseOnAJapaneseDevice()
 		{
 			PlayerPrefs.SetInt(Define.SAVE_POINT, 200);
 			Enter("ja_JP.UTF-8");
@@ -92,7 +92,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void S3_VideoGivesTwoHundredPointsOnceThenNoVideoDialog()
+		public void VideoGivesTwoHundredPointsOnceThenNoVideoDialog()
 		{
 			Enter();
 			// A video closed early (AppLovin) or reported failed (AdColony) gives nothing and starts no wait.
@@ -124,7 +124,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void S4_ArrowsAndDragMoveBetweenPagesSaveThePageAndHideEndArrows()
+		public void ArrowsAndDragMoveBetweenPagesSaveThePageAndHideEndArrows()
 		{
 			Enter();
 			Run("press StageSelectScene SelectHand", "wait 1");
@@ -152,7 +152,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void S4_AnchorNumberMovesCountFromTheScrollStart()
+		public void AnchorNumberMovesCountFromTheScrollStart()
 		{
 			ScrollManager scroll = null;
 			GameObject row = null;
@@ -174,7 +174,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void S5_GroupsOpenByTwoClearsOpenStagesGoThroughNativeAdIntoMain()
+		public void GroupsOpenByTwoClearsOpenStagesGoThroughNativeAdIntoMain()
 		{
 			// Stages 1 and 3 cleared open 4-6; stage 4 alone does not open 7-9. Stage 5 was played last.
 			PlayerPrefs.SetInt(Define.SAVE_STAGE_ISUNLOCK + "000", 1);
@@ -211,7 +211,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void S6_TitleButtonOrBackKeyLeadsToTitle()
+		public void TitleButtonOrBackKeyLeadsToTitle()
 		{
 			Enter();
 			Run("press StageSelectScene SelectHand", "key Escape", "wait 2");

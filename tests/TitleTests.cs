@@ -1,4 +1,4 @@
-// Tests of the Title scene's jobs (T1-T8 in JOBS.md), played through the host.
+// Tests of the Title scene's jobs, played through the host.
 using System;
 using System.IO;
 using UnityEngine;
@@ -19,7 +19,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void T1_FirstLaunchSetsUpSaveOpensHelpShowsHandAndAsksForAds()
+		public void FirstLaunchSetsUpSaveOpensHelpShowsHandAndAsksForAds()
 		{
 			string printed = Run("wait 1");
 
@@ -49,7 +49,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void T1_HandWithoutLeftSpriteShowsItsRightSpriteTwice()
+		public void HandWithoutLeftSpriteShowsItsRightSpriteTwice()
 		{
 			Run("wait 0.1");
 			for (int i = 0; i < 400 && Sprite("RightHand") != "Par_12_0"; i++)
@@ -66,7 +66,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void T2_StartFadesIntoStageSelect()
+		public void StartFadesIntoStageSelect()
 		{
 			Run("wait 1", "press HelpPage HelpEnd", "wait 1", "press SceneTitle StartButtonDown", "wait 0.5");
 			Assert.True(Find<FadeManager>("FadeManager").isFading);
@@ -77,7 +77,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void T3_EndlessGoesThroughTheNativeAdGate()
+		public void EndlessGoesThroughTheNativeAdGate()
 		{
 			Run("wait 1", "press HelpPage HelpEnd", "wait 1", "press SceneTitle EndlessButtonDown", "wait 1.5");
 			Assert.InRange(Find<UnityEngine.UI.Image>("AdManager/NativeAd0/Gauge").fillAmount, 0.05f, 0.5f);
@@ -99,7 +99,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void T4_HelpOpensIgnoresASecondOpenAndSlidesOut()
+		public void HelpOpensIgnoresASecondOpenAndSlidesOut()
 		{
 			Run("wait 1", "press HelpPage HelpEnd", "wait 1");
 			Assert.Null(Find<HelpPage>("HelpPage"));
@@ -118,7 +118,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void T5_SoundButtonMutesAndRestoresAndTheSettingSurvivesARestart()
+		public void SoundButtonMutesAndRestoresAndTheSettingSurvivesARestart()
 		{
 			// Source 0 is the BGM; the SE sources take turns, and each keeps the volume its last sound played at.
 			AudioSource[] sources = Find<AudioManager>("AudioManager").GetComponents<AudioSource>();
@@ -141,7 +141,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void T6_ShareFollowsTheLanguageAndTheDeveloperPageOpens()
+		public void ShareFollowsTheLanguageAndTheDeveloperPageOpens()
 		{
 			Run("wait 1");
 			Language("ja_JP.UTF-8");
@@ -152,14 +152,14 @@ namespace Tests
 		}
 
 		[Fact]
-		public void T7_BackKeyShowsTheBeadAd()
+		public void BackKeyShowsTheBeadAd()
 		{
 			Run("wait 1");
 			Assert.Contains("[Ad] Bead show", Run("key Escape"));
 		}
 
 		[Fact]
-		public void T8_DebugWindowAndInitWriteTheFirstRunKeyAndReloadTitle()
+		public void DebugWindowAndInitWriteTheFirstRunKeyAndReloadTitle()
 		{
 			Run("wait 1", "press HelpPage HelpEnd", "wait 1", "press SceneTitle DebugButtonDown");
 			Assert.Contains("SceneTitle/DebugWindow/Window: sprite debug_window", Look());
